@@ -1,0 +1,207 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+public class WorldSerializer {
+
+	//Chunk to byte save
+	public static byte[] ChunkToByte(Block[,,] chunk){
+
+		List<byte> bytes = new List<byte>();
+
+
+		for (int x=0;x<chunkSize;x++){
+			for (int y=0;y<chunkSize;y++){
+				for (int z=0;z<chunkSize;z++){
+					bytes.Add(chunk[x,y,z].index);
+				}
+			}
+		}
+
+		return bytes.ToArray();
+	}
+
+	//Byte to chunk load
+	public static Block[,,] ByteToChunk(byte[] b){
+
+		Block[,,] chunk = new Block[chunkSize,chunkSize,chunkSize];
+
+		int index = 0;
+		for (int x=0;x<chunkSize;x++){
+			for (int y=0;y<chunkSize;y++){
+				for (int z=0;z<chunkSize;z++){
+					chunk[x,y,z] = Block.GetBlock(b[index]);
+					index++;
+				}
+			}
+		}
+
+		return chunk;
+	}
+
+	//Chunk byte to file save
+	public static void ByteToFile(byte[] b,string path,string name ,int index){
+		
+		if (!Directory.Exists(path +"/"+ name)){
+			Directory.CreateDirectory(path +"/"+ name);
+		}
+		
+		FileStream fs = new FileStream(path + "/" + name +"/" + "chunk_" + index + ".sav", FileMode.Create);
+
+		// Only chunk files are compressed. FileToByte decompresses them, while the chunk info file
+		// is stored raw.
+		b = CLZF2.Compress(b);
+
+		fs.Write(b,0,b.Length);
+		fs.Close();
+	}
+	
+	//Chunk file to Byte laod
+	public static byte[] FileToByte(string path,string name ,int index){
+
+		if(!Directory.Exists(path +"/"+ name)){
+			return null;
+		}
+		
+		FileStream fs = new FileStream(path + "/" + name + "/" + "chunk_" + index + ".sav", FileMode.Open);
+		
+		byte[] b = new byte[fs.Length];
+		
+		for (int i=0;i < fs.Length;i++){
+			b[i] = (byte)fs.ReadByte();
+		}
+		
+		fs.Close();
+
+		b = CLZF2.Decompress(b);
+		return b;
+	}
+
+	//Map info serializer
+	public static byte[] GetChunkInfo(List<Chunk> chunks){
+
+		List<byte> bytes = new List<byte>();
+	
+
+		// The minimums start at 0, so only negative positions move them.
+		int minX = 0,minY = 0,minZ = 0;
+
+		for (int i=0;i < chunks.Count;i++){
+			if (chunks[i].transform.position.x < minX){
+				minX = (int)chunks[i].transform.position.x;
+			}
+			if (chunks[i].transform.position.y < minY){
+				minY = (int)chunks[i].transform.position.y;
+			}
+			if (chunks[i].transform.position.z < minZ){
+				minZ = (int)chunks[i].transform.position.z;
+			}
+		}
+
+		int minAX = Mathf.Abs(minX);
+		int minAY = Mathf.Abs(minY);
+		int minAZ = Mathf.Abs(minZ);
+
+		// Header is four bytes: the chunk count, then the absolute values of the smallest x, y and
+		// z. Each value is cast to a byte, so anything above 255 wraps.
+		bytes.Add((byte)chunks.Count);
+		bytes.Add((byte)minAX);
+		bytes.Add((byte)minAY);
+		bytes.Add((byte)minAZ);
+
+		// Each chunk adds three bytes: its grid cell counted from the minimum corner. For example,
+		// with minX -32, a chunk at x 16 stores (16+32)/16 = 3.
+		for (int i=0;i < chunks.Count;i++){
+			bytes.Add((byte)((chunks[i].transform.position.x-minX)/chunkSize));
+			bytes.Add((byte)((chunks[i].transform.position.y-minY)/chunkSize));
+			bytes.Add((byte)((chunks[i].transform.position.z-minZ)/chunkSize));
+		}
+		return bytes.ToArray();
+	}
+
+	//Map info byte file save
+	public static void ChunkInfoToFile(byte[] b,string path,string name){
+		
+		if (!Directory.Exists(path +"/"+ name)){
+			Directory.CreateDirectory(path +"/"+ name);
+		}
+		
+		FileStream fs = new FileStream(path + "/" +name +"/"+"chunk_info.sav", FileMode.Create);
+		
+		fs.Write(b,0,b.Length);
+		fs.Close();
+	}
+
+	//Map info file load
+	public static byte[] FileToChunkInfo(string path,string name){
+
+		if (!Directory.Exists(path +"/"+ name)){
+			return null;
+		}
+
+		FileStream fs = new FileStream(path +"/"+ name +"/" + "chunk_info.sav", FileMode.Open);
+
+		byte[] b = new byte[fs.Length];
+				
+		for (int i=0;i < fs.Length;i++){
+			b[i] = (byte)fs.ReadByte();
+		}
+		fs.Close();
+
+		return b;
+	}
+
+	//Map byte info to file per chunk load
+	public static IEnumerator LoadMap(string mapname){
+		
+		byte[] b = FileToChunkInfo(Application.persistentDataPath + "/Maps","Map1");
+
+		if (b == null){
+			yield break;
+		}
+	
+		// Starts at 3 because offset+1 points at the first entry after the four header bytes.
+		int offset = 3;
+		float minX = b[1];
+		float minY = b[2];
+		float minZ = b[3];
+	
+		for (int i=0;i < b[0];i++){
+			
+			// Reverses GetChunkInfo's encoding: 3*16-32 gives back x 16. This uses
+			// Chunk.chunkSize, which must equal the chunkSize used when saving.
+			Vector3 currentPos = new Vector3(b[offset+1]*Chunk.chunkSize-minX,b[offset+2]*Chunk.chunkSize-minY,b[offset+3]*Chunk.chunkSize-minZ);
+		
+			if (World.GetChunk(currentPos) == null){
+				GameObject clone = GameObject.Instantiate(World.chunkFab,currentPos,Quaternion.identity) as GameObject;
+				clone.transform.SetParent(GameObject.Find("CHUNKPARENT/CHUNKPARENT2").transform);
+				clone.GetComponent<Chunk>().Initialize();
+				yield return 0;
+				// Chunk file i belongs to entry i, because SaveMap writes both in World.chunks
+				// order.
+				clone.GetComponent<Chunk>().SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps","Map1",i)));
+				clone.GetComponent<Chunk>().UpdateChunk();
+			}else{
+				World.GetChunk(currentPos).SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps","Map1",i)));
+				World.GetChunk(currentPos).UpdateChunk();
+			}
+			offset+=3;
+			yield return 0;
+		}
+		yield return 0;
+	}
+	
+	//Map byte info to file save
+	public static void SaveMap(string mapname){
+		// Saves only when there are at least four chunks and the player is grounded.
+		if (World.chunks.Count >= 4 && GameObject.Find("FPTouchPlayer").GetComponent<CharacterController>().isGrounded){
+			ChunkInfoToFile(GetChunkInfo(World.chunks),Application.persistentDataPath + "/Maps","Map1");
+			for (int i=0;i<World.chunks.Count;i++){
+				ByteToFile(ChunkToByte(World.chunks[i].GetBlockArray()),Application.persistentDataPath + "/Maps","Map1",i);
+			}
+		}
+	}
+
+	static int chunkSize = 16;
+}
