@@ -54,8 +54,10 @@ public class Inits : MonoBehaviour
     }
   }
 
+  // The first run gives the starting item and sets "Inited", so it is given only once.
   void Init()
   {
-
+    InvManager.AddItem(theitem, true);
+    PlayerPrefs.SetInt("Inited", 1);
   }
 }

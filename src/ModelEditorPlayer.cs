@@ -114,7 +114,7 @@ public class ModelEditorPlayer : MonoBehaviour {
 		
 		// The loop steps by the sign of the span and stops one step past the far corner, so 3 to 5
 		// visits 3, 4, 5 and 5 to 3 visits 5, 4, 3. When both corners share a coordinate the span
-		// and its sign are 0, so the loop ends before visiting any cell.
+		// is 0 and Mathf.Sign(0) is 1, so that axis visits its one cell.
 		for (float i = 0; i != xx-x + Mathf.Sign(xx-x); i += Mathf.Sign(xx-x)){
 			for (float j = 0; j != yy-y + Mathf.Sign(yy-y); j += Mathf.Sign(yy-y)){
 				for (float k = 0; k != zz-z + Mathf.Sign(zz-z); k += Mathf.Sign(zz-z)){

@@ -155,7 +155,7 @@ public class WorldSerializer {
 	//Map byte info to file per chunk load
 	public static IEnumerator LoadMap(string mapname){
 		
-		byte[] b = FileToChunkInfo(Application.persistentDataPath + "/Maps","Map1");
+		byte[] b = FileToChunkInfo(Application.persistentDataPath + "/Maps",mapname);
 
 		if (b == null){
 			yield break;
@@ -180,10 +180,10 @@ public class WorldSerializer {
 				yield return 0;
 				// Chunk file i belongs to entry i, because SaveMap writes both in World.chunks
 				// order.
-				clone.GetComponent<Chunk>().SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps","Map1",i)));
+				clone.GetComponent<Chunk>().SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps",mapname,i)));
 				clone.GetComponent<Chunk>().UpdateChunk();
 			}else{
-				World.GetChunk(currentPos).SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps","Map1",i)));
+				World.GetChunk(currentPos).SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps",mapname,i)));
 				World.GetChunk(currentPos).UpdateChunk();
 			}
 			offset+=3;
@@ -196,9 +196,9 @@ public class WorldSerializer {
 	public static void SaveMap(string mapname){
 		// Saves only when there are at least four chunks and the player is grounded.
 		if (World.chunks.Count >= 4 && GameObject.Find("FPTouchPlayer").GetComponent<CharacterController>().isGrounded){
-			ChunkInfoToFile(GetChunkInfo(World.chunks),Application.persistentDataPath + "/Maps","Map1");
+			ChunkInfoToFile(GetChunkInfo(World.chunks),Application.persistentDataPath + "/Maps",mapname);
 			for (int i=0;i<World.chunks.Count;i++){
-				ByteToFile(ChunkToByte(World.chunks[i].GetBlockArray()),Application.persistentDataPath + "/Maps","Map1",i);
+				ByteToFile(ChunkToByte(World.chunks[i].GetBlockArray()),Application.persistentDataPath + "/Maps",mapname,i);
 			}
 		}
 	}
