@@ -229,13 +229,13 @@ public static class Scenes
 		With<Ads>("Ads");
 	}
 
-	/// <summary>The desktop builder: its player stands on the ground at (8, 5, 0), looking down ahead.</summary>
+	/// <summary>The desktop builder: its player stands on the ground at (8.5, 5, 0).</summary>
 	public static void Builder()
 	{
 		Ground();
 		PlayerGUI.currentGuiState = PlayerGUI.GuiState.None;
 		GameObject player = Make("FPTouchPlayer", null, "Player");
-		player.transform.position = new Vector3(8, 5, 0);
+		player.transform.position = new Vector3(8.5f, 5, 0);
 		player.AddComponent<CharacterController>();
 		PlayerScript script = player.AddComponent<PlayerScript>();
 		script.buildDistance = 10;
@@ -255,7 +255,6 @@ public static class Scenes
 		player.AddComponent<CustomMouseLook>().axes = FPTMouseLook.RotationAxes.MouseX;
 		GameObject cam = Camera(player.transform, new Vector3(0, 0.8f, 0));
 		cam.AddComponent<CustomMouseLook>().axes = FPTMouseLook.RotationAxes.MouseY;
-		cam.transform.localRotation = Quaternion.Euler(60, 0, 0);
 	}
 
 	/// <summary>The model editor over a floor at y 0, its camera looking down at the origin.</summary>

@@ -252,19 +252,25 @@ namespace UnityEngine
 			collisionFlags = CollisionFlags.None;
 			touched = new HashSet<Collider>();
 			Vector3 side = new Vector3(motion.x, 0, motion.z);
-			if (side.magnitude > 0)
+			// A blocked move goes as far as the wall, then slides along it with what is left.
+			for (int pass = 0; pass < 2 && side.magnitude > 1e-6f; pass++)
 			{
 				float allowed = side.magnitude;
+				Vector3 wall = Vector3.zero;
 				for (int k = -1; k <= 1; k++)
 				{
 					Vector3 from = transform.position + Vector3.up * (k * (height / 2 - 0.1f));
 					if (Probe(from, side, radius + allowed, motion, out RaycastHit hit))
 					{
 						allowed = Math.Max(0, hit.distance - radius);
-						collisionFlags |= CollisionFlags.Sides;
+						wall = new Vector3(hit.normal.x, 0, hit.normal.z).normalized;
 					}
 				}
 				transform.position += side.normalized * allowed;
+				if (wall == Vector3.zero) break;
+				collisionFlags |= CollisionFlags.Sides;
+				side -= side.normalized * allowed;
+				side -= wall * Vector3.Dot(side, wall);
 			}
 			if (motion.y != 0)
 			{

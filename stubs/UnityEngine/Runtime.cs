@@ -157,7 +157,10 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text)
 		{
 			int id = ++controlId;
-			if (Input.GetMouseButtonDown(0)) focused = Clicked(position) ? id : -1;
+			if (Clicked(position))
+				focused = id;
+			else if (Input.GetMouseButtonDown(0) && focused == id)
+				focused = -1;
 			if (focused != id) return text;
 			foreach (char c in Input.inputString)
 			{
