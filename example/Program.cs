@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The start: loads a scene ("Main", "Builder" or "ModelEditor"), runs the frame loop as the engine
@@ -12,8 +11,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		string scene = args.Length > 0 ? args[0] : "Main";
-		SceneManager.sceneLoaded += (loaded, mode) => Scenes.Build(loaded.name);
-		SceneManager.LoadScene(scene);
+		Scenes.Load(scene);
 		Console.WriteLine("Scene " + scene + ": " + World.chunks.Count + " world chunks");
 		if (scene == "Main")
 			Scenes.Run(35);

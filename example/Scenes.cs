@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using AC.TimeOfDaySystemFree;
 using S_Inventory;
 
@@ -27,6 +28,17 @@ public static class Scenes
 		Host.Frame();
 		Input.SetMouseButton(button, false);
 		Host.Frame();
+	}
+
+	static bool building;
+
+	/// <summary>Loads the named scene, which is then built as the engine would load it.</summary>
+	public static void Load(string name)
+	{
+		if (!building)
+			SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
+		building = true;
+		SceneManager.LoadScene(name);
 	}
 
 	/// <summary>Builds the named scene: "Main", "Builder", "ModelEditor" or "Menu".</summary>
@@ -147,7 +159,7 @@ public static class Scenes
 		script.mineButton = Make("MineButton", canvas.transform);
 		script.forestPanel = Make("ForestPanel", canvas.transform);
 		script.forestText = With<Text>("ForestText", canvas.transform).gameObject;
-		script.pickAxeB = Host.Prefab("Bronze Pickaxe");
+		script.pickAxeB = Host.Prefab("Stone Pickaxe");
 		Equipt equipt = player.AddComponent<Equipt>();
 		equipt.block = Make("HeldBlock", player.transform);
 		equipt.pickaxe = Make("HeldPickaxe", player.transform);
@@ -181,7 +193,7 @@ public static class Scenes
 
 		MineIsland mine = With<MineIsland>("MineIsland");
 		mine.blocks = new GameObject[24];
-		for (int i = 0; i < 24; i++) mine.blocks[i] = Cube("MineBlock", new Vector3(40 + i % 6, 5, i / 6), "Voxel2", mine.transform);
+		for (int i = 0; i < 24; i++) mine.blocks[i] = Cube("MineBlock", new Vector3(22 + i % 6, 4.5f, 4 + i / 6), "Voxel2", mine.transform);
 		mine.itemTextures = Textures(20, i => i.ToString());
 		mine.upgradeMineButton = Make("UpgradeMineButton", canvas.transform);
 		mine.upgradeMinePanel = Hidden("UpgradeMinePanel", canvas.transform);
@@ -208,6 +220,7 @@ public static class Scenes
 		With<CrossP>("CrossP", canvas.transform);
 		With<GUISettings>("GUISettings");
 		With<DebugCommands>("DebugCommands");
+		With<MenuFunctions>("MenuFunctions");
 		EnableCart cart = With<EnableCart>("Cart");
 		cart.gameObject.AddComponent<ZenFulcrum.Track.TrackCart>().enabled = false;
 		cart.gameObject.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

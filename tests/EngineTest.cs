@@ -20,6 +20,7 @@ public abstract class EngineTest : IDisposable
 		FPTouchController.SetJoystickType(FPTouchController.JoystickEnum.Dynamic);
 		FPTouchController.SetRotationType(FPTouchController.RotationEnum.Classic);
 		FPTouchControllerValue.Joystick = Vector2.zero;
+		UnityEngine.Random.InitState(7);
 	}
 
 	public void Dispose()
