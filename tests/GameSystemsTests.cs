@@ -1,0 +1,207 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using AC.TimeOfDaySystemFree;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using Xunit;
+
+public class GameSystemsTests : EngineTest
+{
+	static Player StartGame()
+	{
+		Scenes.MainScene();
+		Scenes.Run(0.1f);
+		return Find<Player>("FPTouchPlayer");
+	}
+
+	static void Touch(int finger, float x, float y, TouchPhase phase, float dx = 0, float dy = 0)
+	{
+		Input.touches = new[] { new Touch { fingerId = finger, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase } };
+		Host.Frame();
+	}
+
+	static string Map1() { return Path.Combine(Application.persistentDataPath, "Maps", "Map1"); }
+
+	[Fact]
+	public void TheMapIsSavedAndThePlayerTravels()
+	{
+		Player player = StartGame();
+		Time.deltaTime = 0.05f;
+		Object.FindObjectOfType<GetCoins>().MenuOpenClose(1);
+		Assert.True(Directory.Exists(Map1()));
+		Directory.Delete(Map1(), true);
+
+		// Pushing the joystick forward walks the player into the portal at (8, 5, 10).
+		Touch(1, 100, 100, TouchPhase.Began);
+		Touch(1, 100, 200, TouchPhase.Moved);
+		Scenes.Run(2);
+		Assert.Equal(140, player.transform.position.x);
+		Assert.True(player.transform.position.y > 600);
+		Assert.True(player.mineButton.activeSelf);
+		Assert.Same(Find<ShowImage>("Canvas").NewTexture[2], Find<ShowImage>("Canvas").theImage.GetComponent<Image>().sprite);
+		Assert.True(Directory.Exists(Map1()));
+		Touch(1, 100, 200, TouchPhase.Ended);
+		Input.touches = new Touch[0];
+		Scenes.Run(10);
+		// Back at the surface spot, fallen onto the ground.
+		Assert.Equal(new Vector3(14.67f, 5, -4.33f), player.transform.position);
+		Assert.False(player.mineButton.activeSelf);
+
+		Directory.Delete(Map1(), true);
+		Scenes.Run(20);
+		Assert.True(Directory.Exists(Map1()));
+		Directory.Delete(Map1(), true);
+		Host.Quit();
+		Assert.True(Directory.Exists(Map1()));
+	}
+
+	[Fact]
+	public void JumpsTrampolineAndJetpackAfterFiveMinutes()
+	{
+		Player player = StartGame();
+		Jump jump = player.GetComponent<Jump>();
+		jump.jump();
+		Scenes.Run(0.2f);
+		Assert.True(player.transform.position.y > 5.5f);
+		jump.trampoline();
+		Host.Frame();
+		Assert.True(jump.moveDirection.y > 20);
+		Scenes.Run(5);
+		Assert.Equal(5, player.transform.position.y, 2);
+
+		jetPack2 pack = player.GetComponent<jetPack2>();
+		pack.flyButton();
+		Assert.False(pack.jetPackUI.activeSelf);
+		Host.Quit();
+		Assert.Equal(5, PlayerPrefs.GetInt("TimePlayed"));
+		PlayerPrefs.SetInt("TimePlayed", 299);
+		player = StartGame();
+		Scenes.Run(1);
+		player.GetComponent<jetPack2>().flyButton();
+		GameObject ui = player.GetComponent<jetPack2>().jetPackUI;
+		Assert.True(ui.activeSelf);
+		Host.Frame();
+		Input.SetMouseButton(0, true);
+		ui.GetComponent<JetPack>().OnPointerDown(new PointerEventData());
+		Scenes.Run(1);
+		float height = player.transform.position.y;
+		Assert.True(height > 9);
+		Mouse(0, false);
+		Assert.Equal(5, player.GetComponent<Jump>().gravity);
+	}
+
+	[Fact]
+	public void CoasterRidesCountAndTheThirdGivesThePickaxe()
+	{
+		StartGame();
+		EnableCart cart = Object.FindObjectOfType<EnableCart>();
+		ZenFulcrum.Track.TrackCart rider = cart.GetComponent<ZenFulcrum.Track.TrackCart>();
+		for (int ride = 1; ride <= 4; ride++)
+		{
+			cart.enableCart();
+			Assert.True(rider.enabled);
+			Assert.Same(cart.track1, rider.CurrentTrack);
+			Assert.Equal(RigidbodyConstraints.None, cart.GetComponent<Rigidbody>().constraints);
+			cart.disableCart();
+			Assert.False(rider.enabled);
+			Assert.Equal(RigidbodyConstraints.FreezeAll, cart.GetComponent<Rigidbody>().constraints);
+			Assert.Equal(ride >= 3 ? 1 : 0, Items("Rainbow Pickaxe"));
+		}
+		cart.enableImage();
+		Assert.True(cart.coasterAd.activeSelf);
+		cart.disableImage();
+		Assert.False(cart.coasterAd.activeSelf);
+	}
+
+	[Fact]
+	public void AdsAreSpacedAndRewardsGiven()
+	{
+		Player player = StartGame();
+		Ads ads = player.GetComponent<Ads>();
+		ads.ShowInterstitial(45);
+		Assert.DoesNotContain("AD", Analytics.events);
+		Time.deltaTime = 1;
+		Scenes.Run(46);
+		ads.ShowInterstitial(45);
+		ads.ShowInterstitial(45);
+		ads.ShowSkippableVideoAd(45);
+		Assert.Equal(new[] { "L0AD", "AD" }, Analytics.events);
+		Assert.Equal(0, PlayerPrefs.GetInt("AdOpen"));
+		Assert.True(PlayerPrefs.HasKey("AdOpen"));
+		Object.FindObjectOfType<PickaxePanel>().watchVideoAd();
+		Assert.Equal(1, Items("Diamond Pickaxe"));
+		Assert.Equal(new[] { "L0AD", "AD", "L0AD", "AD", "RewardedVid" }, Analytics.events);
+		Object.FindObjectOfType<Inits>().analytic("opened");
+		Object.FindObjectOfType<CrossP>().loadApp();
+		Assert.Equal(new[] { "opened", "CrossP" }, Analytics.events.GetRange(5, 2));
+	}
+
+	[Fact]
+	public void FirstRunGivesTheStartingItemOnceAndTheForestPortalMoves()
+	{
+		Player player = StartGame();
+		Scenes.Run(1);
+		Assert.Equal(1, Items("Bronze Pickaxe"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Inited"));
+		Host.Quit();
+		player = StartGame();
+		Scenes.Run(1.5f);
+		Assert.Equal(0, Items("Bronze Pickaxe"));
+
+		Inits inits = Object.FindObjectOfType<Inits>();
+		inits.TreeTap();
+		inits.TeleportToForest();
+		Assert.Equal(new Vector3(75, 16, -160), player.transform.position);
+		Assert.False(inits.forestPanel.activeSelf);
+		Assert.True(inits.forestText.activeSelf);
+	}
+
+	[Fact]
+	public void ScreensAndHelpersCycleAndTheDebugKeysAct()
+	{
+		StartGame();
+		ShowImage showImage = Find<ShowImage>("Canvas");
+		Assert.Same(showImage.NewTexture[1], showImage.theImage.GetComponent<Image>().sprite);
+		Scenes.Run(5);
+		Assert.False(showImage.theImage.activeSelf);
+
+		GameObject button = Scenes.Make("AnimationButton");
+		ChangeButtonText names = button.AddComponent<ChangeButtonText>();
+		names.AnimationNames = new[] { "Wave", "Run", "Idle" };
+		Scenes.Make("Label", button.transform).AddComponent<Text>();
+		Material[] materials = { new Material(), new Material(), new Material() };
+		ChangeShader shader = button.AddComponent<ChangeShader>();
+		button.AddComponent<MeshRenderer>();
+		shader.material = materials;
+		Host.Frame();
+		Assert.Same(materials[0], button.GetComponent<Renderer>().sharedMaterial);
+		string shown = "";
+		for (int i = 0; i < 4; i++)
+		{
+			names.ChangeText();
+			shader.ChangeShaderButtonClicked();
+			shown += button.GetComponentInChildren<Text>().text + " ";
+		}
+		Assert.Equal("Wave Run Idle Wave ", shown);
+		Assert.Same(materials[1], button.GetComponent<Renderer>().sharedMaterial);
+
+		for (int i = 0; i < 3; i++)
+			Find<S_Inventory.InventoryManager>("InventoryManagerC#").AddItem(Scenes.Make("Emerald Ore").transform, true);
+		Key(KeyCode.LeftShift);
+		Assert.Equal(0, Items("Emerald Ore"));
+		Key(KeyCode.CapsLock);
+		Assert.Equal(10000, PlayerPrefs.GetInt("Coins"));
+		Key(KeyCode.RightShift);
+		Assert.False(PlayerPrefs.HasKey("Coins"));
+
+		GameObject world = GameObject.Find("CHUNKPARENT/CHUNKPARENT2");
+		Assert.True(world.activeSelf);
+		SceneManager.LoadScene("MineRun");
+		Host.Frame();
+		Assert.False(world.activeSelf);
+	}
+}
