@@ -13,7 +13,7 @@ public class GameSystemsTests : EngineTest
 {
 	static Player StartGame()
 	{
-		Scenes.MainScene();
+		Scenes.Load("Main");
 		Scenes.Run(0.1f);
 		return Find<Player>("FPTouchPlayer");
 	}

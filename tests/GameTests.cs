@@ -10,7 +10,7 @@ public class GameTests : EngineTest
 {
 	static Player StartGame()
 	{
-		Scenes.MainScene();
+		Scenes.Load("Main");
 		Scenes.Run(0.1f);
 		return Find<Player>("FPTouchPlayer");
 	}

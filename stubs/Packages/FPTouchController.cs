@@ -29,8 +29,6 @@ public class FPTouchController : MonoBehaviour
 
 	public static void SetJoystickType(JoystickEnum type) { joystickType = type; }
 	public static void SetRotationType(RotationEnum type) { rotationType = type; }
-	public static JoystickEnum joystick { get { return joystickType; } }
-	public static RotationEnum rotation { get { return rotationType; } }
 
 	/// <summary>Lets go of the joystick and centres it.</summary>
 	public void fixJoyStick()

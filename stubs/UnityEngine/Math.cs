@@ -148,7 +148,6 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
 		/// <summary>A critically damped spring toward target that takes about smoothTime to arrive.</summary>
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
