@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using AC.TimeOfDaySystemFree;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
@@ -10,17 +9,6 @@ using Xunit;
 /// <summary>Menus, touch controls, the time of day and the animation action.</summary>
 public class ControlsTests : EngineTest
 {
-	static void Touches(params Touch[] touches)
-	{
-		Input.touches = touches;
-		Host.Frame();
-	}
-
-	static Touch Finger(int id, float x, float y, TouchPhase phase, float dx = 0, float dy = 0)
-	{
-		return new Touch { fingerId = id, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase };
-	}
-
 	[Fact]
 	public void MenusCountDownAndLoadTheirScenes()
 	{
@@ -60,8 +48,7 @@ public class ControlsTests : EngineTest
 	[Fact]
 	public void TouchesMoveAndTurnThePlayer()
 	{
-		Scenes.Load("Main");
-		Scenes.Run(0.1f);
+		StartGame();
 		Transform player = GameObject.Find("FPTouchPlayer").transform;
 		Transform cam = Camera.main.transform;
 		cam.GetComponent<FPTHeadBob>().headBobEnabled = true;
@@ -91,8 +78,7 @@ public class ControlsTests : EngineTest
 	[Fact]
 	public void SettingsSwitchTheJoystickAndButtonsKeepTheirTouchState()
 	{
-		Scenes.Load("Main");
-		Scenes.Run(0.1f);
+		StartGame();
 		Scenes.Click(50, 25);
 		Scenes.Click(75, 130);
 		Touches(Finger(1, 220, 120, TouchPhase.Began));
@@ -122,8 +108,7 @@ public class ControlsTests : EngineTest
 	[Fact]
 	public void ClockShowsTheTimeAndParticlesEmitAtNight()
 	{
-		Scenes.Load("Main");
-		Scenes.Run(0.1f);
+		StartGame();
 		GameObject sky = GameObject.Find("Sky");
 		sky.GetComponent<TimeOfDayManager>().dayInSeconds = 24;
 		Assert.StartsWith("07:0", sky.GetComponent<DisplayTime>().timeText.text);

@@ -30,6 +30,14 @@ public abstract class EngineTest : IDisposable
 			Directory.Delete(folder, true);
 	}
 
+	/// <summary>Loads scene "Main" and runs its first frames.</summary>
+	protected static Player StartGame()
+	{
+		Scenes.Load("Main");
+		Scenes.Run(0.1f);
+		return Find<Player>("FPTouchPlayer");
+	}
+
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
 	protected static void Mouse(int button, bool pressed)
@@ -57,5 +65,17 @@ public abstract class EngineTest : IDisposable
 	protected static int Items(string name)
 	{
 		return Find<SkillBar>("SkillBarC#").Count(name) + Find<InventoryManager>("InventoryManagerC#").Count(name);
+	}
+
+	/// <summary>Fingers on the screen for one frame.</summary>
+	protected static void Touches(params Touch[] touches)
+	{
+		Input.touches = touches;
+		Host.Frame();
+	}
+
+	protected static Touch Finger(int id, float x, float y, TouchPhase phase, float dx = 0, float dy = 0)
+	{
+		return new Touch { fingerId = id, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase };
 	}
 }

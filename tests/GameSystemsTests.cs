@@ -4,26 +4,10 @@ using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using AC.TimeOfDaySystemFree;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using Xunit;
 
 public class GameSystemsTests : EngineTest
 {
-	static Player StartGame()
-	{
-		Scenes.Load("Main");
-		Scenes.Run(0.1f);
-		return Find<Player>("FPTouchPlayer");
-	}
-
-	static void Touch(int finger, float x, float y, TouchPhase phase, float dx = 0, float dy = 0)
-	{
-		Input.touches = new[] { new Touch { fingerId = finger, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase } };
-		Host.Frame();
-	}
-
 	static string Map1() { return Path.Combine(Application.persistentDataPath, "Maps", "Map1"); }
 
 	[Fact]
@@ -36,15 +20,15 @@ public class GameSystemsTests : EngineTest
 		Directory.Delete(Map1(), true);
 
 		// Pushing the joystick forward walks the player into the portal at (8, 5, 10).
-		Touch(1, 100, 100, TouchPhase.Began);
-		Touch(1, 100, 200, TouchPhase.Moved);
+		Touches(Finger(1, 100, 100, TouchPhase.Began));
+		Touches(Finger(1, 100, 200, TouchPhase.Moved));
 		Scenes.Run(2);
 		Assert.Equal(140, player.transform.position.x);
 		Assert.True(player.transform.position.y > 600);
 		Assert.True(player.mineButton.activeSelf);
 		Assert.Same(Find<ShowImage>("Canvas").NewTexture[2], Find<ShowImage>("Canvas").theImage.GetComponent<Image>().sprite);
 		Assert.True(Directory.Exists(Map1()));
-		Touch(1, 100, 200, TouchPhase.Ended);
+		Touches(Finger(1, 100, 200, TouchPhase.Ended));
 		Input.touches = new Touch[0];
 		Scenes.Run(10);
 		// Back at the surface spot, fallen onto the ground.

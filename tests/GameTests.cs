@@ -8,13 +8,6 @@ using Xunit;
 /// <summary>The mobile game's jobs in scene "Main", its player standing at (8, 5, 0) with the camera at (8, 5.8, 0).</summary>
 public class GameTests : EngineTest
 {
-	static Player StartGame()
-	{
-		Scenes.Load("Main");
-		Scenes.Run(0.1f);
-		return Find<Player>("FPTouchPlayer");
-	}
-
 	/// <summary>Holds the touch for the given seconds, then lets go.</summary>
 	static void Hold(float seconds)
 	{
