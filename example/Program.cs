@@ -12,7 +12,7 @@ public static class Program
 	{
 		string scene = args.Length > 0 ? args[0] : "Main";
 		Scenes.Load(scene);
-		Console.WriteLine("Scene " + scene + ": " + World.chunks.Count + " world chunks");
+		Console.WriteLine("Scene " + scene + " loaded, " + World.chunks.Count + " world chunks");
 		if (scene == "Main")
 			Scenes.Run(35);
 		if (scene == "Builder")

@@ -35,6 +35,8 @@ public class bTouchButtonGUITexture : MonoBehaviour {
       if (ButtonColor) 
          AnimationColor();
       
+      if (SimulateTouch)
+         InputMouse();
       InputTouch();
    }
    

@@ -103,6 +103,12 @@ public class ControlsTests : EngineTest
 		Touches(Finger(5, 500, 500, TouchPhase.Moved));
 		Touches(Finger(5, 500, 500, TouchPhase.Ended));
 		Assert.False(bTouch.GetTouchUpState("Fire"));
+
+		button.GetComponent<bTouchButtonGUITexture>().SimulateTouch = true;
+		Input.mousePosition = new Vector3(50, 50, 0);
+		Mouse(0, true);
+		Mouse(0, false);
+		Assert.True(bTouch.GetTouchUpState("Fire"));
 	}
 
 	[Fact]
