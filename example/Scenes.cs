@@ -42,7 +42,7 @@ public static class Scenes
 	}
 
 	/// <summary>Builds the named scene: "Main", "Builder", "ModelEditor" or "Menu".</summary>
-	public static void Build(string name)
+	static void Build(string name)
 	{
 		if (name == "Main") MainScene();
 		if (name == "Builder") Builder();
