@@ -263,7 +263,7 @@ public static class Scenes
 		movement.maxFallSpeed = 20;
 		movement.wallRunTime = 2;
 		movement.wallRunCoolDown = 1;
-		movement.cameraRotateAmount = 0.2f;
+		movement.cameraRotateAmount = 5.7f;
 		movement.cameraRotateSpeed = 0.1f;
 		player.AddComponent<CustomMouseLook>().axes = FPTMouseLook.RotationAxes.MouseX;
 		GameObject cam = Camera(player.transform, new Vector3(0, 0.8f, 0));
@@ -275,6 +275,7 @@ public static class Scenes
 	{
 		ModelWorld.chunks.Clear();
 		ModelEditorGUI.currentGuiState = ModelEditorGUI.GuiState.Edit;
+		ModelEditorGUI.buildMode = 0;
 		GameObject chunkFab = Host.Prefab("ModelChunk");
 		chunkFab.AddComponent<ModelChunk>();
 		chunkFab.AddComponent<MeshFilter>();

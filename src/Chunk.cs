@@ -143,9 +143,10 @@ public class Chunk : MonoBehaviour
 		}
 
 		float newIndex = index;
-		// Index 1 maps to the top-left tile. Example: index 10 gives row floor(10/9)=1, column
-		// 10-1*8-1=1; index 9 gives row 1, column 0.
-		Vector2 texturePos = new Vector2(index - Mathf.FloorToInt(newIndex / (texturesX + 1)) * texturesX - 1, Mathf.FloorToInt(newIndex / (texturesX + 1)));
+		// Index 1 maps to the top-left tile and each index counts tiles left to right, top row
+		// first. Example: index 10 gives row floor(9/8)=1, column 10-1*8-1=1; index 17 gives row 2,
+		// column 0.
+		Vector2 texturePos = new Vector2(index - Mathf.FloorToInt((newIndex - 1) / texturesX) * texturesX - 1, Mathf.FloorToInt((newIndex - 1) / texturesX));
 		// V is flipped with 1 minus, so tile rows count from the top of the atlas.
 		uvs.Add(new Vector2(texturePos.x * textureSize, 1 - (texturePos.y * textureSize + textureSize)));
 		uvs.Add(new Vector2((texturePos.x * textureSize) + textureSize, 1 - (texturePos.y * textureSize + textureSize)));

@@ -34,6 +34,7 @@ public class CustomMouseLook : MonoBehaviour
 		// Pitch is kept in its own field and clamped, and negated so moving the mouse up looks up.
 		rotationY = Mathf.Clamp(rotationY + turnY, minimumY, maximumY);
 		float yaw = transform.localEulerAngles.y + (axes == FPTMouseLook.RotationAxes.MouseXAndY ? turnX : 0);
-		transform.localEulerAngles = new Vector3(-rotationY, yaw, 0);
+		// The roll is kept, so the wall-run tilt PlayerMovment gives the camera shows.
+		transform.localEulerAngles = new Vector3(-rotationY, yaw, transform.localEulerAngles.z);
 	}
 }

@@ -21,7 +21,10 @@ public class ModelChunk : MonoBehaviour {
 		// A chunk filled through Initialize before its Start, as the renderer does, keeps its cells.
 		if (blocks == null){
 			Initialize();
-			UpdateChunk();
+			// A chunk shown without collision has no MeshCollider to give the mesh to.
+			if (GetComponent<MeshCollider>() != null){
+				UpdateChunk();
+			}
 		}
 		// Registering here makes the chunk visible to ModelWorld.GetChunk only after Start runs,
 		// which is why ModelWorld waits a frame after creating one.

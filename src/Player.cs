@@ -51,6 +51,9 @@ public class Player : MonoBehaviour {
     void Start()
     {
         DontDestroyOnLoad(GameObject.Find("CHUNKPARENT"));
+        // The world saved as Map1 comes back when the game starts in Main.
+        if (SceneManager.GetActiveScene().name == "Main")
+            StartCoroutine(WorldSerializer.LoadMap("Map1"));
         PlayerPrefs.SetInt("CraftingOpen", 0);
         arm = GameObject.Find("ARM").GetComponent<Animator>();
         InvManager = GameObject.Find("InventoryManagerC#").GetComponent<InventoryManager>();

@@ -62,6 +62,7 @@ public class BuilderTests : EngineTest
 		Assert.False(Object.FindObjectOfType<PlayerGUI>().crosshair.enabled);
 		Scenes.Click(left + 90, top + 40, "Hill");
 		Scenes.Click(left + 20, top + 80);
+		Scenes.Run(0.04f);
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Maps", "Hill", "chunk_info.sav")));
 		Assert.True(PlayerScript.player.canBuild);
 		Assert.True(CustomMouseLook.canLook);
@@ -83,9 +84,15 @@ public class BuilderTests : EngineTest
 		Scenes.Builder();
 		Scenes.Run(0.1f);
 		Transform player = PlayerScript.player.transform;
+		// A step one block high from z 3 to 9: walking climbs it and stays on it.
+		World world = Object.FindObjectOfType<World>();
+		world.StartCoroutine(World.Fill(new Vector3(8, 4, 3), new Vector3(8, 4, 8), Block.stone, world));
+		Scenes.Run(0.1f);
 		Input.SetAxis("Vertical", 1);
 		Scenes.Run(1);
 		Assert.InRange(player.position.z, 4.5f, 5.5f);
+		Assert.Equal(6, player.position.y, 3);
+		Assert.True(player.GetComponent<CharacterController>().isGrounded);
 		Input.SetButton("Sprint", true);
 		Scenes.Run(1);
 		Assert.InRange(player.position.z, 14, 16);
@@ -129,11 +136,17 @@ public class BuilderTests : EngineTest
 		float height = player.position.y;
 		Scenes.Run(0.5f);
 		Assert.True(height > 5.5f);
+		// The view tilts about 10 degrees away from the wall.
+		Assert.Equal(10, Camera.main.transform.localEulerAngles.z, 0);
 		Assert.Equal(height, player.position.y, 3);
 		Assert.InRange(player.position.x, 9.5f, 9.7f);
 		// Too slow along the wall, the run ends and the player falls back to the ground.
 		Input.SetAxis("Vertical", 0);
 		Scenes.Run(1);
 		Assert.Equal(5, player.position.y, 2);
+		// Along the wall on the ground no run starts, so the view stays level.
+		Input.SetAxis("Vertical", 1);
+		Scenes.Run(0.5f);
+		Assert.Equal(0, Camera.main.transform.localEulerAngles.z, 1);
 	}
 }

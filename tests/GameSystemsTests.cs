@@ -39,8 +39,13 @@ public class GameSystemsTests : EngineTest
 		Scenes.Run(20);
 		Assert.True(Directory.Exists(Map1()));
 		Directory.Delete(Map1(), true);
+		World.SetBlock(new Vector3(2, 3, 2), Block.air);
 		Host.Quit();
 		Assert.True(Directory.Exists(Map1()));
+		// The next start in Main begins from the saved world.
+		StartGame();
+		Scenes.Run(0.2f);
+		Assert.Same(Block.air, World.GetBlock(new Vector3(2, 3, 2)));
 	}
 
 	[Fact]
@@ -69,12 +74,13 @@ public class GameSystemsTests : EngineTest
 		GameObject ui = player.GetComponent<jetPack2>().jetPackUI;
 		Assert.True(ui.activeSelf);
 		Host.Frame();
-		Input.SetMouseButton(0, true);
+		Touches(Finger(1, 700, 50, TouchPhase.Began));
 		ui.GetComponent<JetPack>().OnPointerDown(new PointerEventData());
+		Input.touches[0].phase = TouchPhase.Stationary;
 		Scenes.Run(1);
 		float height = player.transform.position.y;
 		Assert.True(height > 9);
-		Mouse(0, false);
+		Touches(Finger(1, 700, 50, TouchPhase.Ended));
 		Assert.Equal(5, player.GetComponent<Jump>().gravity);
 	}
 

@@ -23,12 +23,14 @@ public class GameTests : EngineTest
 	{
 		Player player = StartGame();
 		Aim(new Vector3(8.5f, 4, 2.5f));
-		Input.SetMouseButton(0, true);
+		// A finger held at the screen's centre is also the mouse there.
+		Touches(Finger(1, Screen.width / 2, Screen.height / 2, TouchPhase.Began));
+		Input.touches[0].phase = TouchPhase.Stationary;
 		Scenes.Run(2);
 		Assert.InRange(player.loadingBar.transform.localScale.x, 0.45f, 0.55f);
 		Assert.True(player.breaking);
 		Scenes.Run(2.05f);
-		Mouse(0, false);
+		Touches(Finger(1, Screen.width / 2, Screen.height / 2, TouchPhase.Ended));
 		Assert.Same(Block.air, World.GetBlock(new Vector3(8, 3, 2)));
 		Assert.Equal(1, Items("Grass"));
 		Assert.Equal(1, Coins());

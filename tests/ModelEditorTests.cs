@@ -49,6 +49,15 @@ public class ModelEditorTests : EngineTest
 		Drag(0, 3.5f, 1.5f);
 		Assert.Equal(0, Voxel(3, 0, 1).a + Voxel(4, 0, 1).a);
 		Assert.Equal(255, Voxel(3, 0, 0).a);
+		// A GUI button acts on the release: switching to box mode over the model takes only the
+		// voxel under the press, with no box cleared from the last corner.
+		Over(100, 100);
+		Scenes.Click(100, 125);
+		Over(3.5f, 0.5f);
+		Scenes.Click(100, 125);
+		Assert.Equal(1, ModelEditorGUI.buildMode);
+		Assert.Equal(0, Voxel(3, 0, 0).a);
+		Assert.Equal(255, Voxel(4, 0, 0).a);
 
 		Over(0.5f, 0.5f);
 		Mouse(2, true);
@@ -69,6 +78,7 @@ public class ModelEditorTests : EngineTest
 		Assert.False(ModelEditorPlayer.canBuild);
 		Scenes.Click(left + 100, top + 40, "Duo");
 		Scenes.Click(left + 20, top + 80);
+		Host.Frame();
 		Assert.True(ModelEditorPlayer.canBuild);
 		byte[] file = File.ReadAllBytes(Path.Combine(Application.dataPath, "Models", "Duo.vxm"));
 		// The box runs from the origin to the far corner: 5 x 1 x 3 cells of four bytes each.
@@ -88,6 +98,8 @@ public class ModelEditorTests : EngineTest
 		ModelRenderer renderer = shown.AddComponent<ModelRenderer>();
 		renderer.modelName = "Duo";
 		Host.Frame();
+		// The chunk starts first, with no collider, and still registers.
+		Assert.Contains(shown.GetComponent<ModelChunk>(), ModelWorld.chunks);
 		Mesh mesh = shown.GetComponent<MeshFilter>().mesh;
 		Assert.Equal(10 * 4, mesh.vertices.Length);
 		Assert.Equal(new Color32(9, 8, 7, 255), mesh.colors32[0]);

@@ -16,15 +16,18 @@ public class WorldTests : EngineTest
 		World.SetBlockNoUpdate(new Vector3(1, 1, 1), Block.stone);
 		World.SetBlockNoUpdate(new Vector3(2, 1, 1), Block.glass);
 		World.SetBlockNoUpdate(new Vector3(3, 1, 1), Block.glass);
+		World.SetBlockNoUpdate(new Vector3(5, 1, 1), Block.dec4);
 		chunk.UpdateChunk();
 		Mesh mesh = chunk.GetComponent<MeshFilter>().mesh;
 		// Stone keeps its face toward glass; glass hides its face toward stone and toward glass.
-		Assert.Equal(15 * 4, mesh.vertices.Length);
-		Assert.Equal(15 * 6, mesh.triangles.Length);
+		Assert.Equal(21 * 4, mesh.vertices.Length);
+		Assert.Equal(21 * 6, mesh.triangles.Length);
 		Assert.Same(mesh, chunk.GetComponent<MeshCollider>().sharedMesh);
 		// Stone, index 3, is the third tile of the top row; glass, index 10, the second of the next.
 		Assert.Equal(new Vector2(0.25f, 0.875f), mesh.uv[0]);
 		Assert.Equal(new Vector2(0.125f, 0.75f), mesh.uv[6 * 4]);
+		// Decorative Block #4, index 17, is the first tile of the third row.
+		Assert.Equal(new Vector2(0, 0.625f), mesh.uv[15 * 4]);
 	}
 
 	[Fact]

@@ -252,6 +252,11 @@ namespace UnityEngine
 			collisionFlags = CollisionFlags.None;
 			touched = new HashSet<Collider>();
 			Vector3 side = new Vector3(motion.x, 0, motion.z);
+			// A sideways move is made stepOffset higher, as far as the roof allows, and brought back down after.
+			float lift = side.magnitude > 1e-6f ? stepOffset : 0;
+			if (lift > 0 && Physics.Cast(new Ray(transform.position, Vector3.up), height / 2 + lift, gameObject, out RaycastHit roof))
+				lift = Math.Max(0, roof.distance - height / 2);
+			transform.position += Vector3.up * lift;
 			// A blocked move goes as far as the wall, then slides along it with what is left.
 			for (int pass = 0; pass < 2 && side.magnitude > 1e-6f; pass++)
 			{
@@ -272,17 +277,19 @@ namespace UnityEngine
 				side -= side.normalized * allowed;
 				side -= wall * Vector3.Dot(side, wall);
 			}
-			if (motion.y != 0)
+			float rise = motion.y - lift;
+			if (rise != 0)
 			{
-				Vector3 vertical = motion.y < 0 ? Vector3.down : Vector3.up;
-				float reach = height / 2 + Math.Abs(motion.y);
+				Vector3 vertical = rise < 0 ? Vector3.down : Vector3.up;
+				// Going down, ground just past the reach still counts, so a walk on flat ground stays on it.
+				float reach = height / 2 + Math.Abs(rise) + (rise < 0 ? 0.01f : 0);
 				if (Probe(transform.position, vertical, reach, motion, out RaycastHit hit))
 				{
 					transform.position += vertical * (hit.distance - height / 2);
-					collisionFlags |= motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
+					collisionFlags |= rise < 0 ? CollisionFlags.Below : CollisionFlags.Above;
 				}
 				else
-					transform.position += vertical * Math.Abs(motion.y);
+					transform.position += vertical * Math.Abs(rise);
 			}
 			isGrounded = (collisionFlags & CollisionFlags.Below) != 0;
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;

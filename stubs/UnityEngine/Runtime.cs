@@ -120,7 +120,22 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
-		internal static void EndFrame() { down.Clear(); up.Clear(); inputString = ""; }
+		/// <summary>As simulateMouseWithTouches: the first touch drives mouse button 0 and mousePosition.</summary>
+		internal static void BeginFrame()
+		{
+			if (touches.Length == 0) return;
+			mousePosition = touches[0].position;
+			Set("mouse 0", touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled);
+		}
+
+		/// <summary>A touch that ended or was cancelled is gone after its frame.</summary>
+		internal static void EndFrame()
+		{
+			down.Clear();
+			up.Clear();
+			inputString = "";
+			touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).ToArray();
+		}
 		internal static void Clear() { EndFrame(); held.Clear(); axes.Clear(); touches = new Touch[0]; mousePosition = Vector3.zero; }
 	}
 
@@ -133,23 +148,35 @@ namespace UnityEngine
 
 	public class GUISkin : Object { }
 
-	/// <summary>Immediate GUI for OnGUI: rects are in pixels from the top left; a click is the mouse going down this frame.</summary>
+	/// <summary>
+	/// Immediate GUI for OnGUI: rects are in pixels from the top left; a button is clicked when the
+	/// mouse is released over it, the press having begun on it.
+	/// </summary>
 	public static class GUI
 	{
 		public static GUISkin skin;
 		static Stack<Vector2> groups = new Stack<Vector2>();
 		static int controlId, focused = -1;
+		static Vector2 pressedAt;
 
-		internal static void BeginFrame() { controlId = 0; groups.Clear(); }
-
-		static bool Clicked(Rect r)
+		internal static void BeginFrame()
 		{
-			Vector2 offset = groups.Count > 0 ? groups.Peek() : Vector2.zero;
-			Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) - offset;
-			return Input.GetMouseButtonDown(0) && r.Contains(mouse);
+			controlId = 0;
+			groups.Clear();
+			if (Input.GetMouseButtonDown(0)) pressedAt = Mouse();
 		}
 
-		public static bool Button(Rect position, string text) { controlId++; return Clicked(position); }
+		static Vector2 Mouse() { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); }
+
+		static bool Inside(Rect r, Vector2 point) { return r.Contains(point - (groups.Count > 0 ? groups.Peek() : Vector2.zero)); }
+
+		static bool Clicked(Rect r) { return Input.GetMouseButtonDown(0) && Inside(r, Mouse()); }
+
+		public static bool Button(Rect position, string text)
+		{
+			controlId++;
+			return Input.GetMouseButtonUp(0) && Inside(position, Mouse()) && Inside(position, pressedAt);
+		}
 		public static void Box(Rect position, string text) { controlId++; }
 		public static void Label(Rect position, string text) { controlId++; }
 
