@@ -148,7 +148,7 @@ public static class Scenes
 		health.fishC = With<Text>("Fish", health.transform);
 
 		GameObject[] blocks = new GameObject[21];
-		for (int i = 0; i < blocks.Length; i++) blocks[i] = Host.Prefab(Block.GetBlock((byte)i).name);
+		for (int i = 0; i < blocks.Length; i++) blocks[i] = Host.Prefab(ItemName(i));
 
 		GameObject player = Make("FPTouchPlayer", null, "Player");
 		player.transform.position = new Vector3(8, 5, 0);
@@ -165,7 +165,7 @@ public static class Scenes
 		equipt.pickaxe = Make("HeldPickaxe", player.transform);
 		equipt.axe = Make("HeldAxe", player.transform);
 		foreach (GameObject held in new[] { equipt.block, equipt.pickaxe, equipt.axe }) held.AddComponent<MeshRenderer>();
-		equipt.blocks = Textures(21, i => Block.GetBlock((byte)i).name);
+		equipt.blocks = Textures(21, ItemName);
 		equipt.materials = Textures(7, i => new[] { "Bronze", "Stone", "Iron", "Emerald", "Diamond", "Sapphire", "Rainbow" }[i]);
 		Level level = player.AddComponent<Level>();
 		level.levelPanel = Make("LevelPanel", canvas.transform);
@@ -173,12 +173,17 @@ public static class Scenes
 		level.fence = Make("Fence");
 		player.AddComponent<Ads>();
 		player.AddComponent<Jump>();
-		player.AddComponent<FPTMouseLook>();
+		// The player turns by X and the camera pitches by Y, as in the Builder.
+		player.AddComponent<FPTMouseLook>().axes = FPTMouseLook.RotationAxes.MouseX;
 		player.AddComponent<FPTController>();
 		jetPack2 jetPack = player.AddComponent<jetPack2>();
 		jetPack.jetPackUI = Hidden("JetPackUI", canvas.transform);
 		jetPack.jetPackUI.AddComponent<JetPack>();
-		Camera(player.transform, new Vector3(0, 0.8f, 0)).AddComponent<FPTHeadBob>();
+		GameObject cam = Camera(player.transform, new Vector3(0, 0.8f, 0));
+		cam.AddComponent<FPTMouseLook>().axes = FPTMouseLook.RotationAxes.MouseY;
+		FPTHeadBob headBob = cam.AddComponent<FPTHeadBob>();
+		headBob.headBobEnabled = true;
+		headBob.headBobDistance = new Vector2(0.1f, 0.05f);
 
 		GameObject spin = Hidden("SpinGame", canvas.transform);
 		level.spinGame = spin;
@@ -193,13 +198,16 @@ public static class Scenes
 
 		MineIsland mine = With<MineIsland>("MineIsland");
 		mine.blocks = new GameObject[24];
-		for (int i = 0; i < 24; i++) mine.blocks[i] = Cube("MineBlock", new Vector3(22 + i % 6, 4.5f, 4 + i / 6), "Voxel2", mine.transform);
+		// Under the portal's destination (140, 634, -9), so the player lands on the mine.
+		for (int i = 0; i < 24; i++) mine.blocks[i] = Cube("MineBlock", new Vector3(137 + i % 6, 632.5f, -10 + i / 6), "Voxel2", mine.transform);
 		mine.itemTextures = Textures(20, i => i.ToString());
 		mine.upgradeMineButton = Make("UpgradeMineButton", canvas.transform);
 		mine.upgradeMinePanel = Hidden("UpgradeMinePanel", canvas.transform);
 		mine.buttonsU = new[] { Make("Upgrade1", mine.upgradeMinePanel.transform), Make("Upgrade2", mine.upgradeMinePanel.transform), Make("Upgrade3", mine.upgradeMinePanel.transform) };
 
-		Cube("Tree", new Vector3(20, 5.5f, 0), "Tree").AddComponent<Tree>();
+		// The forest, where Inits.TeleportToForest puts the player at (75, 16, -160): a floor and the Tree beside them.
+		Cube("ForestFloor", new Vector3(75, 14.5f, -160), "Untagged").GetComponent<BoxCollider>().size = new Vector3(10, 1, 10);
+		Cube("Tree", new Vector3(77, 15.5f, -160), "Tree").AddComponent<Tree>();
 		Cube("Water", new Vector3(26, 4.5f, 0), "Water");
 		Portal portal = Cube("Portal", new Vector3(8, 5, 10), "Untagged").AddComponent<Portal>();
 		portal.mineButton = script.mineButton;
@@ -232,6 +240,13 @@ public static class Scenes
 		sky.AddComponent<TimeOfDayManager>();
 		sky.AddComponent<DisplayTime>().timeText = With<Text>("Clock", canvas.transform);
 		sky.AddComponent<Example_TOD_Night_Particles>()._particleSystem = sky.AddComponent<ParticleSystem>();
+	}
+
+	/// <summary>A block's item name as src/Equipt.cs reads it: "Stonebrick", and "Dec 1" to "Dec 7" for the decorative blocks.</summary>
+	static string ItemName(int index)
+	{
+		if (index == Block.stonebrick.index) return "Stonebrick";
+		return index >= Block.dec1.index ? "Dec " + (index - Block.dec1.index + 1) : Block.GetBlock((byte)index).name;
 	}
 
 	/// <summary>The start menu, with the menu buttons' functions.</summary>

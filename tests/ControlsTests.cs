@@ -51,20 +51,22 @@ public class ControlsTests : EngineTest
 		StartGame();
 		Transform player = GameObject.Find("FPTouchPlayer").transform;
 		Transform cam = Camera.main.transform;
-		cam.GetComponent<FPTHeadBob>().headBobEnabled = true;
-		cam.GetComponent<FPTHeadBob>().headBobDistance = new Vector2(0.1f, 0.1f);
-		// The joystick finger begins in the bottom 15% of the screen, which the game leaves to the controls.
+		// A drag on the right turns the player and pitches the camera up.
+		Touches(Finger(2, 600, 300, TouchPhase.Began));
+		Touches(Finger(2, 602, 310, TouchPhase.Moved, 2, 10));
+		Touches(Finger(2, 602, 310, TouchPhase.Ended));
+		Assert.Equal(new Vector3(0, 14, 0), player.localEulerAngles);
+		Assert.Equal(300, cam.localEulerAngles.x, 3);
+
+		// The joystick finger begins in the bottom 15% of the screen, which the game leaves to
+		// the controls. Looking up, the walk stays level, the head bobbing.
 		Touches(Finger(1, 100, 40, TouchPhase.Began));
 		Touches(Finger(1, 100, 90, TouchPhase.Moved));
 		Scenes.Run(1);
 		Assert.InRange(player.position.z, 2.8f, 3.2f);
+		Assert.Equal(5, player.position.y, 2);
 		Assert.NotEqual(new Vector3(0, 0.8f, 0), cam.localPosition);
-
-		Touches(Finger(1, 100, 90, TouchPhase.Stationary), Finger(2, 600, 300, TouchPhase.Began));
-		Touches(Finger(1, 100, 90, TouchPhase.Stationary), Finger(2, 602, 310, TouchPhase.Moved, 2, 10));
-		Assert.Equal(300, player.localEulerAngles.x, 3);
-		Assert.Equal(14, player.localEulerAngles.y, 3);
-		Touches(Finger(1, 100, 90, TouchPhase.Ended), Finger(2, 602, 310, TouchPhase.Ended));
+		Touches(Finger(1, 100, 90, TouchPhase.Ended));
 		float z = player.position.z;
 		Host.Frame();
 		Assert.Equal(z, player.position.z);

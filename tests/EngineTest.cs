@@ -53,10 +53,14 @@ public abstract class EngineTest : IDisposable
 		Input.SetKey(key, false);
 	}
 
-	/// <summary>Turns the main camera toward a point and puts the mouse at the screen's centre.</summary>
+	/// <summary>
+	/// Turns the main camera toward a point, its own look held still as while a GUI is open, and
+	/// puts the mouse at the screen's centre.
+	/// </summary>
 	protected static void Aim(Vector3 target)
 	{
 		Transform cam = Camera.main.transform;
+		cam.GetComponent<FPTMouseLook>().guiOpen = true;
 		cam.rotation = Quaternion.FromToRotation(Vector3.forward, target - cam.position);
 		Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 	}

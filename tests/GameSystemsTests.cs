@@ -22,18 +22,23 @@ public class GameSystemsTests : EngineTest
 		// Pushing the joystick forward walks the player into the portal at (8, 5, 10).
 		Touches(Finger(1, 100, 100, TouchPhase.Began));
 		Touches(Finger(1, 100, 200, TouchPhase.Moved));
+		Scenes.Run(1.7f);
+		Touches(Finger(1, 100, 200, TouchPhase.Ended));
 		Scenes.Run(2);
+		// On the mine island, under the portal's destination (140, 634, -9).
 		Assert.Equal(140, player.transform.position.x);
-		Assert.True(player.transform.position.y > 600);
+		Assert.Equal(634, player.transform.position.y, 2);
 		Assert.True(player.mineButton.activeSelf);
 		Assert.Same(Find<ShowImage>("Canvas").NewTexture[2], Find<ShowImage>("Canvas").theImage.GetComponent<Image>().sprite);
 		Assert.True(Directory.Exists(Map1()));
-		Touches(Finger(1, 100, 200, TouchPhase.Ended));
-		Input.touches = new Touch[0];
-		Scenes.Run(10);
-		// Back at the surface spot, fallen onto the ground.
+		// The mine button, then a fall below -20, bring the player back to the surface spot.
+		player.TeleportToSurface();
+		Scenes.Run(3);
 		Assert.Equal(new Vector3(14.67f, 5, -4.33f), player.transform.position);
 		Assert.False(player.mineButton.activeSelf);
+		player.transform.position = new Vector3(14.67f, 5, -30);
+		Scenes.Run(7);
+		Assert.Equal(new Vector3(14.67f, 5, -4.33f), player.transform.position);
 
 		Directory.Delete(Map1(), true);
 		Scenes.Run(20);

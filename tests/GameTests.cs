@@ -67,8 +67,10 @@ public class GameTests : EngineTest
 		PlayerPrefs.SetInt("TreesCut", 8);
 		Player player = StartGame();
 		Time.deltaTime = 0.05f;
-		player.transform.position = new Vector3(16.5f, 5, 0);
-		Aim(new Vector3(20, 5.5f, 0));
+		// The forest portal puts the player on the forest floor beside the tree.
+		Object.FindObjectOfType<Inits>().TeleportToForest();
+		Scenes.Run(0.5f);
+		Aim(new Vector3(76.5f, 15.5f, -160));
 		GameObject tree = GameObject.Find("Tree");
 		Hold(4.1f);
 		Assert.Equal(2, Items("Wood"));
@@ -93,9 +95,10 @@ public class GameTests : EngineTest
 		Player player = StartGame();
 		MineIsland mine = Object.FindObjectOfType<MineIsland>();
 		Assert.All(mine.blocks, b => Assert.Contains(b.GetComponent<Renderer>().material.mainTexture.name, new[] { "1", "2", "3" }));
-		player.transform.position = new Vector3(24.5f, 5, 2);
-		Aim(new Vector3(24, 4.5f, 4));
+		// Standing on the mine where the portal puts the player.
+		player.transform.position = new Vector3(140, 634, -9);
 		GameObject block = mine.blocks[2];
+		Aim(block.transform.position + Vector3.up * 0.5f);
 		string item = Block.GetBlock(byte.Parse(block.GetComponent<Renderer>().material.mainTexture.name)).name;
 		Hold(4.1f);
 		Assert.False(block.GetComponent<MeshRenderer>().enabled);
@@ -193,7 +196,8 @@ public class GameTests : EngineTest
 	[Fact]
 	public void EquippingShowsOneModelWithItsTextureAndBreakTime()
 	{
-		Equipt equipt = StartGame().GetComponent<Equipt>();
+		Player player = StartGame();
+		Equipt equipt = player.GetComponent<Equipt>();
 		equipt.EquiptNow("Iron Pickaxe", 0);
 		Assert.True(equipt.pickaxe.activeSelf && equipt.Pickaxe);
 		Assert.False(equipt.block.activeSelf || equipt.axe.activeSelf || equipt.Block);
@@ -208,6 +212,12 @@ public class GameTests : EngineTest
 		Assert.True(equipt.Axe && equipt.axe.activeSelf);
 		Assert.Equal(2, equipt.breaktime);
 		Assert.Equal(5, equipt.blockIndex);
+		// Stone Brick's and the decorative blocks' items are named as Equipt reads them.
+		foreach (byte index in new byte[] { Block.stonebrick.index, Block.dec3.index })
+		{
+			equipt.EquiptNow(player.blocks[index].name, index);
+			Assert.Same(equipt.blocks[index], equipt.block.GetComponent<Renderer>().material.mainTexture);
+		}
 	}
 
 	[Fact]
