@@ -120,12 +120,14 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
+		static bool Lifted(Touch t) { return t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled; }
+
 		/// <summary>As simulateMouseWithTouches: the first touch drives mouse button 0 and mousePosition.</summary>
 		internal static void BeginFrame()
 		{
 			if (touches.Length == 0) return;
 			mousePosition = touches[0].position;
-			Set("mouse 0", touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled);
+			Set("mouse 0", !Lifted(touches[0]));
 		}
 
 		/// <summary>A touch that ended or was cancelled is gone after its frame.</summary>
@@ -134,7 +136,7 @@ namespace UnityEngine
 			down.Clear();
 			up.Clear();
 			inputString = "";
-			touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).ToArray();
+			touches = touches.Where(t => !Lifted(t)).ToArray();
 		}
 		internal static void Clear() { EndFrame(); held.Clear(); axes.Clear(); touches = new Touch[0]; mousePosition = Vector3.zero; }
 	}
