@@ -274,7 +274,7 @@ public static class Scenes
 		movement.verticalSpeed = 5;
 		movement.sprintSpeed = 10;
 		movement.jumpHeigt = 8;
-		movement.gravity = 0.5f;
+		movement.gravity = 25;
 		movement.maxFallSpeed = 20;
 		movement.wallRunTime = 2;
 		movement.wallRunCoolDown = 1;

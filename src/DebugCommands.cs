@@ -18,13 +18,15 @@ public class DebugCommands : MonoBehaviour {
 
         if (Input.GetKey(KeyCode.LeftShift))
         {
-          // The ore can be in either the inventory or the skill bar, so both are checked and both
-          // get the remove call.
+          // The ore can be in either the inventory or the skill bar, so both are checked and the
+          // three are taken from the one that holds them, the inventory first.
           if (GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().CheckItem("Emerald Ore", 3) || GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().CheckItem("Emerald Ore", 3))
           {
             Debug.Log("Found 3 Emerald Ore!");
-            GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().removeItem("Emerald Ore", 3);
-            GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().removeItem("Emerald Ore", 3);
+            if (GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().CheckItem("Emerald Ore", 3))
+              GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().removeItem("Emerald Ore", 3);
+            else
+              GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().removeItem("Emerald Ore", 3);
           }
         }
     }

@@ -167,7 +167,7 @@ public class Equipt : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		start();
 	}
 
     public void EquiptNow(string Name,int x)

@@ -11,7 +11,7 @@ public class ModelEditorPlayer : MonoBehaviour {
 
 	private Color32 currentColor = new Color32(0,0,0, 255);
 
-	private Vector3 corner1;
+	private Vector3? corner1;
 	private Vector3 corner2;
 	RaycastHit hit;
 
@@ -22,6 +22,11 @@ public class ModelEditorPlayer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// Each press starts a new box, so a release fills only from a corner that its own press
+		// set on a voxel.
+		if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)){
+			corner1 = null;
+		}
 		//build and break thing
 		if (canBuild){
 			// The ray starts 1.5 units ahead of the camera, so surfaces closer than that are
@@ -59,13 +64,13 @@ public class ModelEditorPlayer : MonoBehaviour {
 				
 				// The release is read from the ray at that moment, so the box spans from where the
 				// button was pressed to where the cursor rests on release.
-				if (Input.GetMouseButtonUp(1) && ModelEditorGUI.buildMode == 1){
+				if (Input.GetMouseButtonUp(1) && ModelEditorGUI.buildMode == 1 && corner1 != null){
 					corner2 = hit.point + hit.normal * .5f;
-					StartCoroutine(dragBuild(corner1, corner2, ModelEditorGUI.currentColor));
+					StartCoroutine(dragBuild(corner1.Value, corner2, ModelEditorGUI.currentColor));
 				}
-				if (Input.GetMouseButtonUp(0) && ModelEditorGUI.buildMode == 1){
+				if (Input.GetMouseButtonUp(0) && ModelEditorGUI.buildMode == 1 && corner1 != null){
 					corner2 = hit.point + hit.normal * -.5f;
-					StartCoroutine(dragBuild(corner1, corner2, new Color32(0,0,0,0)));
+					StartCoroutine(dragBuild(corner1.Value, corner2, new Color32(0,0,0,0)));
 				}
 				if (Input.GetMouseButtonDown(2))
 				{

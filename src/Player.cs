@@ -106,6 +106,15 @@ public class Player : MonoBehaviour {
     }
   }
 
+  void OnApplicationPause(bool paused)
+  {
+    // A mobile app in the background can be closed with no quit event.
+    if(paused)
+    {
+      OnApplicationQuit();
+    }
+  }
+
     void setLoadingBar(float x)
     {
         newVec = new Vector3(x, 0.03f, 1);

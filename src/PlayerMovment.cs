@@ -66,7 +66,7 @@ public class PlayerMovment : MonoBehaviour
 		else
 		{
 			if (gravityEnabled)
-				gravityValue -= gravity;
+				gravityValue -= gravity * Time.deltaTime;
 			charCon.slopeLimit = 45;
 			charCon.stepOffset = 0.1f;
 		}

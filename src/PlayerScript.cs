@@ -14,7 +14,7 @@ public class PlayerScript : MonoBehaviour
 	RaycastHit hit;
 
 	public static PlayerScript player;
-	Vector3 corner1;
+	Vector3? corner1;
 	Vector3 corner2;
 
 	bool fillMode;
@@ -49,6 +49,11 @@ public class PlayerScript : MonoBehaviour
 			else
 				PlayerGUI.currentGuiState = PlayerGUI.GuiState.Load;
 		}
+
+		// Each press starts a new box, so a release fills only from a corner that its own press
+		// set on a block.
+		if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+			corner1 = null;
 
 		if (canBuild)
 		{
@@ -86,15 +91,15 @@ public class PlayerScript : MonoBehaviour
 				}
 				// In fill mode press sets the first corner and release sets the other, filling the
 				// box between them when the button comes up.
-				if (Input.GetMouseButtonUp(1) && fillMode)
+				if (Input.GetMouseButtonUp(1) && fillMode && corner1 != null)
 				{
 					corner2 = hit.point + hit.normal * 0.5f;
-					StartCoroutine(World.Fill(corner1, corner2, currentBlock, this));
+					StartCoroutine(World.Fill(corner1.Value, corner2, currentBlock, this));
 				}
-				if (Input.GetMouseButtonUp(0) && fillMode)
+				if (Input.GetMouseButtonUp(0) && fillMode && corner1 != null)
 				{
 					corner2 = hit.point + hit.normal * -0.5f;
-					StartCoroutine(World.Fill(corner1, corner2, Block.air, this));
+					StartCoroutine(World.Fill(corner1.Value, corner2, Block.air, this));
 				}
 				if (Input.GetMouseButtonDown(2))
 				{

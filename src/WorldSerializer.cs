@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System;
 
 public class WorldSerializer {
 
@@ -103,19 +104,19 @@ public class WorldSerializer {
 		int minAY = Mathf.Abs(minY);
 		int minAZ = Mathf.Abs(minZ);
 
-		// Header is four bytes: the chunk count, then the absolute values of the smallest x, y and
-		// z. Each value is cast to a byte, so anything above 255 wraps.
-		bytes.Add((byte)chunks.Count);
-		bytes.Add((byte)minAX);
-		bytes.Add((byte)minAY);
-		bytes.Add((byte)minAZ);
+		// Header is four 4-byte ints: the chunk count, then the absolute values of the smallest x,
+		// y and z.
+		bytes.AddRange(BitConverter.GetBytes(chunks.Count));
+		bytes.AddRange(BitConverter.GetBytes(minAX));
+		bytes.AddRange(BitConverter.GetBytes(minAY));
+		bytes.AddRange(BitConverter.GetBytes(minAZ));
 
-		// Each chunk adds three bytes: its grid cell counted from the minimum corner. For example,
+		// Each chunk adds three ints: its grid cell counted from the minimum corner. For example,
 		// with minX -32, a chunk at x 16 stores (16+32)/16 = 3.
 		for (int i=0;i < chunks.Count;i++){
-			bytes.Add((byte)((chunks[i].transform.position.x-minX)/chunkSize));
-			bytes.Add((byte)((chunks[i].transform.position.y-minY)/chunkSize));
-			bytes.Add((byte)((chunks[i].transform.position.z-minZ)/chunkSize));
+			bytes.AddRange(BitConverter.GetBytes((int)((chunks[i].transform.position.x-minX)/chunkSize)));
+			bytes.AddRange(BitConverter.GetBytes((int)((chunks[i].transform.position.y-minY)/chunkSize)));
+			bytes.AddRange(BitConverter.GetBytes((int)((chunks[i].transform.position.z-minZ)/chunkSize)));
 		}
 		return bytes.ToArray();
 	}
@@ -161,17 +162,20 @@ public class WorldSerializer {
 			yield break;
 		}
 	
-		// Starts at 3 because offset+1 points at the first entry after the four header bytes.
-		int offset = 3;
-		float minX = b[1];
-		float minY = b[2];
-		float minZ = b[3];
+		// Maps saved before the values took ints hold one byte each: 4, then 3 per chunk.
+		int width = b.Length == 4 + 3 * b[0] ? 1 : 4;
+		// Starts at 3 values in, because offset+width points at the first entry after the four
+		// header values.
+		int offset = 3 * width;
+		float minX = ReadValue(b,width,width);
+		float minY = ReadValue(b,2 * width,width);
+		float minZ = ReadValue(b,3 * width,width);
 	
-		for (int i=0;i < b[0];i++){
+		for (int i=0;i < ReadValue(b,0,width);i++){
 			
 			// Reverses GetChunkInfo's encoding: 3*16-32 gives back x 16. This uses
 			// Chunk.chunkSize, which must equal the chunkSize used when saving.
-			Vector3 currentPos = new Vector3(b[offset+1]*Chunk.chunkSize-minX,b[offset+2]*Chunk.chunkSize-minY,b[offset+3]*Chunk.chunkSize-minZ);
+			Vector3 currentPos = new Vector3(ReadValue(b,offset+width,width)*Chunk.chunkSize-minX,ReadValue(b,offset+2*width,width)*Chunk.chunkSize-minY,ReadValue(b,offset+3*width,width)*Chunk.chunkSize-minZ);
 		
 			if (World.GetChunk(currentPos) == null){
 				GameObject clone = GameObject.Instantiate(World.chunkFab,currentPos,Quaternion.identity) as GameObject;
@@ -186,7 +190,7 @@ public class WorldSerializer {
 				World.GetChunk(currentPos).SetBlockArray(ByteToChunk(FileToByte(Application.persistentDataPath + "/Maps",mapname,i)));
 				World.GetChunk(currentPos).UpdateChunk();
 			}
-			offset+=3;
+			offset+=3 * width;
 			yield return 0;
 		}
 		yield return 0;
@@ -201,6 +205,10 @@ public class WorldSerializer {
 				ByteToFile(ChunkToByte(World.chunks[i].GetBlockArray()),Application.persistentDataPath + "/Maps",mapname,i);
 			}
 		}
+	}
+
+	static int ReadValue(byte[] b,int at,int width){
+		return width == 1 ? b[at] : BitConverter.ToInt32(b,at);
 	}
 
 	static int chunkSize = 16;

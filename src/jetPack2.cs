@@ -24,8 +24,14 @@ public class jetPack2 : MonoBehaviour {
 	}
 
 	void OnApplicationQuit(){
-		// Saved only on quit and truncated to whole seconds.
+		// Saved on quit and on pause, truncated to whole seconds.
 		PlayerPrefs.SetInt ("TimePlayed", (int)timePlayed);
+	}
+
+	void OnApplicationPause(bool paused){
+		// A mobile app in the background can be closed with no quit event.
+		if (paused)
+			OnApplicationQuit();
 	}
 	
 	void Update () {

@@ -40,6 +40,13 @@ public class BuilderTests : EngineTest
 		Mouse(1, false);
 		Scenes.Run(0.1f);
 		Assert.Same(Block.stone, World.GetBlock(new Vector3(8, 3, 2)));
+		// A press on nothing starts no box, so its release over a block clears nothing.
+		LookDown(-10, 60);
+		Mouse(0, true);
+		LookDown(60, -10);
+		Mouse(0, false);
+		Scenes.Run(0.1f);
+		Assert.Same(Block.stone, World.GetBlock(new Vector3(8, 3, 2)));
 
 		// Turned a quarter to the right, the ray meets the grass of block (9, 3, 0).
 		Input.SetAxis("Mouse X", 18);
@@ -101,6 +108,17 @@ public class BuilderTests : EngineTest
 		Scenes.Run(0.1f);
 		Input.SetButton("Jump", false);
 		Assert.True(player.position.y > 5.2f);
+		// At twice the frame rate the jump still peaks 1.28 above the ground: 8 at 25 per second squared.
+		Scenes.Run(1);
+		Time.deltaTime = 0.01f;
+		Input.SetButton("Jump", true);
+		Scenes.Run(0.05f);
+		Input.SetButton("Jump", false);
+		float peak = 0;
+		for (int frame = 0; frame < 60; frame++, Host.Frame())
+			peak = System.Math.Max(peak, player.position.y);
+		Assert.InRange(peak, 6.2f, 6.4f);
+		Time.deltaTime = 0.02f;
 
 		Input.SetAxis("Mouse X", 10);
 		Host.Frame();

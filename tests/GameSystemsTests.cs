@@ -45,6 +45,9 @@ public class GameSystemsTests : EngineTest
 		Assert.True(Directory.Exists(Map1()));
 		Directory.Delete(Map1(), true);
 		World.SetBlock(new Vector3(2, 3, 2), Block.air);
+		Host.Pause(true);
+		Assert.True(Directory.Exists(Map1()));
+		Directory.Delete(Map1(), true);
 		Host.Quit();
 		Assert.True(Directory.Exists(Map1()));
 		// The next start in Main begins from the saved world.
@@ -70,8 +73,12 @@ public class GameSystemsTests : EngineTest
 		jetPack2 pack = player.GetComponent<jetPack2>();
 		pack.flyButton();
 		Assert.False(pack.jetPackUI.activeSelf);
-		Host.Quit();
+		// Kept when the app goes to the background, where it may be closed with no quit.
+		Host.Pause(true);
 		Assert.Equal(5, PlayerPrefs.GetInt("TimePlayed"));
+		Scenes.Run(1);
+		Host.Quit();
+		Assert.Equal(6, PlayerPrefs.GetInt("TimePlayed"));
 		PlayerPrefs.SetInt("TimePlayed", 299);
 		player = StartGame();
 		Scenes.Run(1);

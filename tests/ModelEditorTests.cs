@@ -49,6 +49,10 @@ public class ModelEditorTests : EngineTest
 		Drag(0, 3.5f, 1.5f);
 		Assert.Equal(0, Voxel(3, 0, 1).a + Voxel(4, 0, 1).a);
 		Assert.Equal(255, Voxel(3, 0, 0).a);
+		// A press on nothing starts no box, so its release over the model clears nothing.
+		Over(100, 100);
+		Drag(0, 4.5f, 0.5f);
+		Assert.Equal(255, Voxel(4, 0, 0).a);
 		// A GUI button acts on the release: switching to box mode over the model takes only the
 		// voxel under the press, with no box cleared from the last corner.
 		Over(100, 100);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,16 +61,18 @@ public class WorldTests : EngineTest
 	public void MapsAreSavedUnderTheirNamesAndLoadedBack()
 	{
 		Scenes.Builder();
+		World world = Object.FindObjectOfType<World>();
+		// A chunk at x -304, further from the origin than a byte counts.
+		world.StartCoroutine(World.SetBlockWithNewChunk(new Vector3(-300, 3, 5), Block.brick));
 		Scenes.Run(0.1f);
 		string maps = Path.Combine(Application.persistentDataPath, "Maps");
 		World.SetBlock(new Vector3(5, 3, 5), Block.brick);
 		WorldSerializer.SaveMap("A");
 		World.SetBlock(new Vector3(5, 3, 5), Block.air);
 		WorldSerializer.SaveMap("B");
-		Assert.Equal(5, Directory.GetFiles(Path.Combine(maps, "A")).Length);
+		Assert.Equal(6, Directory.GetFiles(Path.Combine(maps, "A")).Length);
 		Assert.Equal(16 * 16 * 16, CLZF2.Decompress(File.ReadAllBytes(Path.Combine(maps, "A", "chunk_0.sav"))).Length);
 
-		World world = Object.FindObjectOfType<World>();
 		world.StartCoroutine(WorldSerializer.LoadMap("A"));
 		Scenes.Run(0.2f);
 		Assert.Same(Block.brick, World.GetBlock(new Vector3(5, 3, 5)));
@@ -82,7 +85,16 @@ public class WorldTests : EngineTest
 		Scenes.Run(0.3f);
 		Assert.Same(Block.air, World.GetBlock(new Vector3(5, 3, 5)));
 		Assert.Same(Block.grass, World.GetBlock(new Vector3(5, 2, 5)));
-		Assert.Equal(4, GameObject.Find("CHUNKPARENT/CHUNKPARENT2").transform.childCount);
+		Assert.Same(Block.brick, World.GetBlock(new Vector3(-300, 3, 5)));
+		Assert.Equal(5, GameObject.Find("CHUNKPARENT/CHUNKPARENT2").transform.childCount);
+
+		// A map saved with a byte for each value, before they took ints, still loads.
+		Directory.CreateDirectory(Path.Combine(maps, "Old"));
+		File.WriteAllBytes(Path.Combine(maps, "Old", "chunk_info.sav"), new byte[] { 1, 0, 0, 0, 0, 0, 0 });
+		File.WriteAllBytes(Path.Combine(maps, "Old", "chunk_0.sav"), CLZF2.Compress(Enumerable.Repeat(Block.brick.index, 16 * 16 * 16).ToArray()));
+		world.StartCoroutine(WorldSerializer.LoadMap("Old"));
+		Scenes.Run(0.1f);
+		Assert.Same(Block.brick, World.GetBlock(new Vector3(5, 3, 5)));
 	}
 
 	[Fact]
