@@ -20,10 +20,11 @@ public class DebugCommands : MonoBehaviour {
         {
           // The ore can be in either the inventory or the skill bar, so both are checked and the
           // three are taken from the one that holds them, the inventory first.
-          if (GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().CheckItem("Emerald Ore", 3) || GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().CheckItem("Emerald Ore", 3))
+          bool inInventory = GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().CheckItem("Emerald Ore", 3);
+          if (inInventory || GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().CheckItem("Emerald Ore", 3))
           {
             Debug.Log("Found 3 Emerald Ore!");
-            if (GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().CheckItem("Emerald Ore", 3))
+            if (inInventory)
               GameObject.Find("InventoryManagerC#").GetComponent<S_Inventory.InventoryManager>().removeItem("Emerald Ore", 3);
             else
               GameObject.Find("SkillBarC#").GetComponent<S_Inventory.SkillBar>().removeItem("Emerald Ore", 3);
