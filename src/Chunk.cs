@@ -8,7 +8,7 @@ using UnityEngine;
 public class Chunk : MonoBehaviour
 {
 	/// <summary>
-	/// Must match World.cS, which World uses to find and place chunks.
+	/// Must match World.chunkSize, which World uses to find and place chunks.
 	/// </summary>
 	public static int chunkSize = 16;
 

@@ -9,14 +9,14 @@ public class ModelWorld : MonoBehaviour {
 	/// </summary>
 	public static List<ModelChunk> chunks = new List<ModelChunk>();
 
-	private static int cS = 16;
+	private static int chunkSize = 16;
 
 	public static ModelChunk GetChunk(Vector3 pos){
-		float chunkSizeV = cS;
+		float size = chunkSize;
 		
 		// Floor division snaps negative positions downwards. For example, x = -1 maps to chunk
 		// -16, not 0.
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.y / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.z / chunkSizeV) * chunkSizeV);
+		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 		
 		for (int i = 0; i < chunks.Count; i++){
 			if (chunks[i].transform.position == chunkPos){
@@ -28,11 +28,9 @@ public class ModelWorld : MonoBehaviour {
 
 	//returns the position of the chunk that would hold the given position
 	public static Vector3 GetChunkPos(Vector3 pos){
-		float chunkSizeV = cS;
+		float size = chunkSize;
 		
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.y / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.z / chunkSizeV) * chunkSizeV);
-		
-		return chunkPos;
+		return new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 	}
 	
 	//given some position, find the chunk that exists in that position and modify the blocks within it
@@ -83,8 +81,8 @@ public class ModelWorld : MonoBehaviour {
 
 	//instantiate a new chunk in the given position
 	public static void CreateChunk(Vector3 pos){
-		float chunkSizeV = cS;
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.y / chunkSizeV) * chunkSizeV, Mathf.FloorToInt(pos.z / chunkSizeV) * chunkSizeV);
+		float size = chunkSize;
+		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 		
 		Instantiate(ModelEditorPlayer.player.chunkFab, chunkPos, Quaternion.identity);
 	}

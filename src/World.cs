@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class World : MonoBehaviour
 {
-	static int cS = 16;
+	static int chunkSize = 16;
 	public static GameObject chunkFab;
 	public GameObject theChunkFab;
 
@@ -25,11 +25,11 @@ public class World : MonoBehaviour
 
 	public static Chunk GetChunk(Vector3 pos)
 	{
-		float cSPrivate = (float)cS;
+		float size = chunkSize;
 
 		// Floors each axis to a multiple of 16; for example x=-0.5 gives -16, not 0, so negative
 		// coordinates land in the right chunk.
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.y / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.z / cSPrivate) * cSPrivate);
+		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 
 		for (int i = 0; i < chunks.Count; i++)
 		{
@@ -45,11 +45,9 @@ public class World : MonoBehaviour
 	
 	public static Vector3 GetChunkPos(Vector3 pos)
 	{
-		float cSPrivate = (float)cS;
+		float size = chunkSize;
 		
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.y / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.z / cSPrivate) * cSPrivate);
-
-		return chunkPos;
+		return new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 	}
 
 	public static Vector3 GetBlockPos(Vector3 position)
@@ -57,8 +55,7 @@ public class World : MonoBehaviour
 		int x = Mathf.FloorToInt(position.x);
 		int y = Mathf.FloorToInt(position.y);
 		int z = Mathf.FloorToInt(position.z);
-		Vector3 newvec = new Vector3(x, y, z);
-		return newvec;
+		return new Vector3(x, y, z);
 	}
 
 	/// <summary>
@@ -196,9 +193,9 @@ public class World : MonoBehaviour
 
 	public static void CreateChunk(Vector3 pos)
 	{
-		float cSPrivate = (float)cS;
+		float size = chunkSize;
 
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.y / cSPrivate) * cSPrivate, Mathf.FloorToInt(pos.z / cSPrivate) * cSPrivate);
+		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
 		Instantiate(chunkFab, chunkPos, Quaternion.identity);
 	}
 
