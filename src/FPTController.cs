@@ -18,8 +18,8 @@ public class FPTController : MonoBehaviour
 
 	void Awake ()
 	{
-		InvUI = FindObjectOfType (typeof(S_Inventory.InventoryUI)) as S_Inventory.InventoryUI;
-		player = FindObjectOfType (typeof(Player)) as Player;
+		InvUI = FindObjectOfType<S_Inventory.InventoryUI>();
+		player = FindObjectOfType<Player>();
 	
 	}
     

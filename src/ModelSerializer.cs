@@ -40,9 +40,9 @@ public class ModelSerializer {
 		}
 		// These header values overwrite the shared static sizes. LoadModel and LoadModelInRenderer
 		// then read those statics, so they must run right after this call.
-		chunkSizeX = (int)b[0];
-		chunkSizeY = (int)b[1];
-		chunkSizeZ = (int)b[2];
+		chunkSizeX = b[0];
+		chunkSizeY = b[1];
+		chunkSizeZ = b[2];
 		Color32[,,] blocks = new Color32[chunkSizeX, chunkSizeY, chunkSizeZ];
 
 
@@ -67,7 +67,7 @@ public class ModelSerializer {
 		}
 		// FileMode.Create replaces any existing model with the same name.
 		FileStream fs = new FileStream(path + "/" + name + ".vxm", FileMode.Create);
-		fs.Write(b, 0, (int)b.Length);
+		fs.Write(b, 0, b.Length);
 		fs.Close();
 	}
 
@@ -78,7 +78,7 @@ public class ModelSerializer {
 		}
 		FileStream fs = new FileStream(path + "/" + name + ".vxm", FileMode.Open);
 		byte[] bytes = new byte[(int)fs.Length];
-		for (int i = 0; i < (int)fs.Length; i++){
+		for (int i = 0; i < fs.Length; i++){
 			bytes[i] = (byte)fs.ReadByte();
 		}
 		fs.Close();

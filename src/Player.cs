@@ -213,7 +213,7 @@ public class Player : MonoBehaviour {
                     }else if(castHitName() == "Tree")
                     {
                     // A chopped tree gives two wood items.
-                    int itemindex = (int)Block.wood.index;
+                    int itemindex = Block.wood.index;
                         itemA = Instantiate(blocks[itemindex]).transform;
                         InvManager.AddItem(itemA, true);
                         itemA = Instantiate(blocks[itemindex]).transform;

@@ -58,7 +58,7 @@ public class WorldSerializer {
 		fs.Close();
 	}
 	
-	//Chunk file to Byte laod
+	//Chunk file to Byte load
 	public static byte[] FileToByte(string path,string name ,int index){
 
 		if(!Directory.Exists(path +"/"+ name)){
@@ -178,7 +178,7 @@ public class WorldSerializer {
 			Vector3 currentPos = new Vector3(ReadValue(b,offset+width,width)*Chunk.chunkSize-minX,ReadValue(b,offset+2*width,width)*Chunk.chunkSize-minY,ReadValue(b,offset+3*width,width)*Chunk.chunkSize-minZ);
 		
 			if (World.GetChunk(currentPos) == null){
-				GameObject clone = GameObject.Instantiate(World.chunkFab,currentPos,Quaternion.identity) as GameObject;
+				GameObject clone = GameObject.Instantiate(World.chunkFab,currentPos,Quaternion.identity);
 				clone.transform.SetParent(GameObject.Find("CHUNKPARENT/CHUNKPARENT2").transform);
 				clone.GetComponent<Chunk>().Initialize();
 				yield return 0;
