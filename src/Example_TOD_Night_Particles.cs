@@ -18,7 +18,7 @@ public class Example_TOD_Night_Particles : MonoBehaviour {
 
             var em = _particleSystem.emission;
             // Emission is on only at night.
-            em.enabled = (TOD.IsNight) ? true : false;
+            em.enabled = TOD.IsNight;
         }
 	}
 }

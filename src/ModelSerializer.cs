@@ -148,8 +148,7 @@ public class ModelSerializer {
 			}
 		}
 
-		byte[] byteArray = ModelToByte(b);
-		ByteToFile(byteArray, Application.dataPath + "/Models", modelName);
+		ByteToFile(ModelToByte(b), Application.dataPath + "/Models", modelName);
 	}
 
 	/// <summary>
@@ -298,8 +297,6 @@ public class ModelSerializer {
 		Object.Destroy(newGO);
 
 
-		Mesh mesh = newGO.GetComponent<ModelChunk>().GetMesh();
-
-		return mesh;
+		return newGO.GetComponent<ModelChunk>().GetMesh();
 	}
 }

@@ -124,16 +124,12 @@ public class PlayerMovment : MonoBehaviour
 
 		camRotateValue = Mathf.SmoothDamp(camRotateValue, currentCamRotation, ref camRotateValueV, cameraRotateSpeed);
 
-		Quaternion wallRunRot;
-
 		Vector3 tilt = currentWallNormal + (Vector3.up * cameraRotateAmount);
 		// Tilt is only applied while wall running; currentWallNormal keeps the last wall hit, so a
 		// stale normal is harmless when the target is identity.
 		Quaternion toRot = currentCamRotation == 1 ? Quaternion.FromToRotation(Vector3.up, tilt) :  Quaternion.identity;
 
-		wallRunRot = Quaternion.Slerp(Camera.main.transform.localRotation, toRot, camRotateValue);
-
-		Camera.main.transform.localRotation = wallRunRot;
+		Camera.main.transform.localRotation = Quaternion.Slerp(Camera.main.transform.localRotation, toRot, camRotateValue);
 		
 		// The upper bound of 10000 leaves jumps unlimited in practice; only falling is capped at
 		// maxFallSpeed.

@@ -105,8 +105,7 @@ public class PlayerScript : MonoBehaviour
 				{
 					// Returns null when the point lies outside every chunk, leaving currentBlock
 					// null.
-					Block copyBlock = World.GetBlock(hit.point + hit.normal * -0.5f);
-					currentBlock = copyBlock;
+					currentBlock = World.GetBlock(hit.point + hit.normal * -0.5f);
 				}
 			}
 		}
