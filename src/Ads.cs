@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Analytics;
 
-using UnityEngine;
 using System;
 using GoogleMobileAds.Api;
 

@@ -26,17 +26,17 @@ public class FPTHeadBob : MonoBehaviour
 			{
 				// Blend weight from joystick deflection, capped at 1. At rest the head returns to
 				// its start position; at full tilt the whole bob applies.
-				float tmp = Mathf.Min(1,(Mathf.Abs(FPTouchControllerValue.Joystick.y) + Mathf.Abs(FPTouchControllerValue.Joystick.x)));
+				float bobWeight = Mathf.Min(1,(Mathf.Abs(FPTouchControllerValue.Joystick.y) + Mathf.Abs(FPTouchControllerValue.Joystick.x)));
 
-				float yMove_tmp = initialLocalPos.x + headBobDistance.x * Mathf.Sin(Time.time * headBobSpeed + Mathf.PI/2);
-				float yMove = initialLocalPos.x * (1 - tmp) + yMove_tmp * tmp;
+				float xBob = initialLocalPos.x + headBobDistance.x * Mathf.Sin(Time.time * headBobSpeed + Mathf.PI/2);
+				float xMove = initialLocalPos.x * (1 - bobWeight) + xBob * bobWeight;
 
 				// Vertical bob runs at twice the sideways frequency, giving two dips per sway
 				// cycle.
-				float zMove_tmp = initialLocalPos.y +  headBobDistance.y * Mathf.Sin(Time.time * 2 * headBobSpeed);
-				float zMove = initialLocalPos.y * (1 - tmp) + zMove_tmp * tmp;
+				float yBob = initialLocalPos.y +  headBobDistance.y * Mathf.Sin(Time.time * 2 * headBobSpeed);
+				float yMove = initialLocalPos.y * (1 - bobWeight) + yBob * bobWeight;
 				
-				t.localPosition = new Vector3(yMove, zMove, t.localPosition.z);
+				t.localPosition = new Vector3(xMove, yMove, t.localPosition.z);
 			}
 		}
 	}

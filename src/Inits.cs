@@ -6,7 +6,7 @@ public class Inits : MonoBehaviour
 {
 
   private float counter;
-  private bool init1;
+  private bool initDone;
 
   public Transform theitem;
   public GameObject forestPanel;
@@ -42,13 +42,13 @@ public class Inits : MonoBehaviour
   {
 
     // Init runs at most once, about one second after start, and only while the "Inited" key is
-    // absent. init1 stops it repeating.
+    // absent. initDone stops it repeating.
     if(counting && !PlayerPrefs.HasKey("Inited"))
     {
       counter += Time.deltaTime;
-      if(counter >= 1f && !init1)
+      if(counter >= 1f && !initDone)
       {
-        init1 = true;
+        initDone = true;
          Init();
       }
     }

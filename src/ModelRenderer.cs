@@ -3,7 +3,7 @@ using UnityEngine;
 public class ModelRenderer : MonoBehaviour {
 
 	public string modelName;
-	ModelChunk c;
+	ModelChunk chunk;
 	public bool collision;
 
 	// Use this for initialization
@@ -18,7 +18,7 @@ public class ModelRenderer : MonoBehaviour {
 	public void Init(string modelName, bool collision){
 		this.modelName = modelName;
 		this.collision = collision;
-		c = gameObject.GetComponent<ModelChunk>();
-		c = ModelSerializer.LoadModelInRenderer(c, modelName, collision);
+		chunk = gameObject.GetComponent<ModelChunk>();
+		chunk = ModelSerializer.LoadModelInRenderer(chunk, modelName, collision);
 	}
 }

@@ -11,10 +11,10 @@ public class NoClipMovement : MonoBehaviour {
 		float y = Input.GetAxis("Vertical");
 		float up = Input.GetAxis("Jump");
 		float down = Input.GetKey(KeyCode.LeftShift) ? 1 : 0;
-		float z = Time.deltaTime;
+		float deltaTime = Time.deltaTime;
 		// Both translations are in the object's local axes and scaled by frame time, so speed is
 		// in units per second.
-		transform.Translate(new Vector3(x * speed * z, 0, y * speed * z));
-		transform.Translate(new Vector3(0, (up - down) * vertSpeed * z, 0));
+		transform.Translate(new Vector3(x * speed * deltaTime, 0, y * speed * deltaTime));
+		transform.Translate(new Vector3(0, (up - down) * vertSpeed * deltaTime, 0));
 	}
 }

@@ -28,7 +28,7 @@ public class PlayerMovment : MonoBehaviour
 	private bool isWallRunning;
 	private Vector3 currentWallNormal;
 	private float camRotateValue;
-	private float camRotateValueV;
+	private float camRotateVelocity;
 	private float currentCamRotation;
 	private bool gravityEnabled = true;
 
@@ -122,7 +122,7 @@ public class PlayerMovment : MonoBehaviour
 			}
 		}
 
-		camRotateValue = Mathf.SmoothDamp(camRotateValue, currentCamRotation, ref camRotateValueV, cameraRotateSpeed);
+		camRotateValue = Mathf.SmoothDamp(camRotateValue, currentCamRotation, ref camRotateVelocity, cameraRotateSpeed);
 
 		Vector3 tilt = currentWallNormal + (Vector3.up * cameraRotateAmount);
 		// Tilt is only applied while wall running; currentWallNormal keeps the last wall hit, so a
