@@ -24,7 +24,7 @@ public class Equipt : MonoBehaviour {
         PlayerPrefs.SetString("Equipted", "none");
     }
 
-  private Texture GetToolText(string Name)
+  private Texture GetToolTexture(string Name)
   {
     // Contains is case-sensitive and the first match wins. Names that match nothing fall back to
     // materials[6], the same texture as Rainbow.
@@ -53,7 +53,7 @@ public class Equipt : MonoBehaviour {
     return materials[6];
   }
 
-  private Texture GetBlockText(string Name)
+  private Texture GetBlockTexture(string Name)
   {
     // Index 0 is never returned here. Unknown names fall back to blocks[1], the same texture as
     // Grass.
@@ -133,33 +133,33 @@ public class Equipt : MonoBehaviour {
   /// Higher tiers break faster, from 4s for Bronze down to 1s for Rainbow. Names matching none of
   /// these keep the previous breaktime.
   /// </summary>
-  private void setBreakTime(string S)
+  private void setBreakTime(string Name)
   {
-    if(S.Contains("Bronze"))
+    if(Name.Contains("Bronze"))
     {
       breaktime = 4f;
-    }else if(S.Contains("Stone"))
+    }else if(Name.Contains("Stone"))
     {
       breaktime = 3.5f;
-    }else if(S.Contains("Iron"))
+    }else if(Name.Contains("Iron"))
     {
       breaktime = 3f;
-    }else if(S.Contains("Emerald"))
+    }else if(Name.Contains("Emerald"))
     {
       breaktime = 2.5f;
-    }else if(S.Contains("Diamond"))
+    }else if(Name.Contains("Diamond"))
     {
       breaktime = 2f;
-    }else if(S.Contains("Sapphire"))
+    }else if(Name.Contains("Sapphire"))
     {
       breaktime = 1.5f;
-    }else if(S.Contains("Rainbow"))
+    }else if(Name.Contains("Rainbow"))
     {
       breaktime = 1f;
     }
     // This check runs last, so any name containing "Ore" ends at 4s. For example, "Emerald Ore" is
     // set to 2.5 and then to 4.
-    if(S.Contains("Ore"))
+    if(Name.Contains("Ore"))
     {
       breaktime = 4f;
     }
@@ -185,18 +185,18 @@ public class Equipt : MonoBehaviour {
     if(Name.Contains("Pickaxe"))
     {
       pickaxe.SetActive(true);
-      pickaxe.GetComponent<Renderer>().material.mainTexture = GetToolText(Name);
+      pickaxe.GetComponent<Renderer>().material.mainTexture = GetToolTexture(Name);
       setBreakTime(Name);
       Pickaxe = true;
     }else if(Name.Contains("Axe"))
     {
       axe.SetActive(true);
-      axe.GetComponent<Renderer>().material.mainTexture = GetToolText(Name);
+      axe.GetComponent<Renderer>().material.mainTexture = GetToolTexture(Name);
       setBreakTime(Name);
       Axe = true;
     }else{
       block.SetActive(true);
-      block.GetComponent<Renderer>().material.mainTexture = GetBlockText(Name);
+      block.GetComponent<Renderer>().material.mainTexture = GetBlockTexture(Name);
       setBreakTime(Name);
       Block = true;
       // blockIndex changes only for blocks and keeps its old value when a tool is equipped.
