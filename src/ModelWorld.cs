@@ -12,11 +12,9 @@ public class ModelWorld : MonoBehaviour {
 	private static int chunkSize = 16;
 
 	public static ModelChunk GetChunk(Vector3 pos){
-		float size = chunkSize;
-		
 		// Floor division snaps negative positions downwards. For example, x = -1 maps to chunk
 		// -16, not 0.
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
+		Vector3 chunkPos = GetChunkPos(pos);
 		
 		for (int i = 0; i < chunks.Count; i++){
 			if (chunks[i].transform.position == chunkPos){
@@ -81,8 +79,7 @@ public class ModelWorld : MonoBehaviour {
 
 	//instantiate a new chunk in the given position
 	public static void CreateChunk(Vector3 pos){
-		float size = chunkSize;
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
+		Vector3 chunkPos = GetChunkPos(pos);
 		
 		Instantiate(ModelEditorPlayer.player.chunkFab, chunkPos, Quaternion.identity);
 	}

@@ -25,11 +25,9 @@ public class World : MonoBehaviour
 
 	public static Chunk GetChunk(Vector3 pos)
 	{
-		float size = chunkSize;
-
 		// Floors each axis to a multiple of 16; for example x=-0.5 gives -16, not 0, so negative
 		// coordinates land in the right chunk.
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
+		Vector3 chunkPos = GetChunkPos(pos);
 
 		for (int i = 0; i < chunks.Count; i++)
 		{
@@ -193,9 +191,7 @@ public class World : MonoBehaviour
 
 	public static void CreateChunk(Vector3 pos)
 	{
-		float size = chunkSize;
-
-		Vector3 chunkPos = new Vector3(Mathf.FloorToInt(pos.x / size) * size, Mathf.FloorToInt(pos.y / size) * size, Mathf.FloorToInt(pos.z / size) * size);
+		Vector3 chunkPos = GetChunkPos(pos);
 		Instantiate(chunkFab, chunkPos, Quaternion.identity);
 	}
 
